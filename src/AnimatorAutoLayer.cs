@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Animator))]
+public class AnimatorAutoLayer : MonoBehaviour {
+	[SerializeField] Animator animator;
+	[SerializeField] string state;
+	[SerializeField] bool auto = true;
+
+	void Start () {
+		if( auto )
+		{
+			animator.Play( state );
+		}
+	}
+}

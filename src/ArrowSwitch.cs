@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ArrowSwitch : MonoBehaviour {
+
+
+
+    public void ArrowShow() {
+        gameObject.SetActive(true);
+    }
+
+    public void ArrowHide() {
+        gameObject.SetActive(false);
+    }
+
+}

@@ -1,0 +1,96 @@
+using UnityEngine;
+using System.Collections.Generic;
+using TextData.Data.Content;
+using TextPlate;
+
+public class CharacterBase : MonoBehaviour
+{
+    [SerializeField]UI2DSprite character;
+    [SerializeField]UISprite option;
+    [SerializeField]NamePlate nameplate;
+
+    GameObject cache_gameobj;
+    Dictionary<string,Sprite> facelist = new Dictionary<string, Sprite>();
+
+    public bool IsActive /* 有効化無効化 */
+    {
+        get{ return CacheGameObj.activeSelf; }
+        set{ CacheGameObj.SetActive(value); }
+    }
+
+    public GameObject CacheGameObj /* キャッシュするGameObject */
+    {
+        get{ if(cache_gameobj == null){cache_gameobj = gameObject;}return cache_gameobj;}
+    }
+
+    public NamePlate Nameplate
+    {
+        get{return nameplate;}
+    }
+
+    public bool IsOption
+    {
+        get{return option.cachedGameObject.activeSelf;}
+        set{option.SetActive(value);}
+    }
+    /* 表情リセット */
+    public void Init()
+    {
+        IsActive = false;
+        nameplate.Init();
+    }
+    /* キャラクターカラー */
+    public void CharacterColor(bool dark)
+    {
+    }
+    
+    /* プレートアクティブ化 */
+    public void PlateActive(bool active)
+    {
+        if(IsActive){IsActive = active;}
+    }
+    /* プレートカラー */
+    public void PlateColor(bool dark)
+    {
+    }
+    /* キャラクター表示のためプレートを表示 */
+    public void PlateChange(Line linedeta)
+    {
+        string name = linedeta.platename;
+        string face =  linedeta.face;
+        PointType point = linedeta.pointtype;
+        PlateType type = linedeta.platetype;
+
+        if(string.IsNullOrEmpty(name) || name == "無")
+        {
+            IsActive = false;
+            nameplate.Init();
+            return;
+        }
+        
+        bool islocation = type == PlateType.Name;
+        IsActive = !islocation;
+
+        if(IsActive)
+        {
+            PlateColor(false);
+            string face_name = name;
+
+            if(face_name.Contains("？？？(")){
+                face_name = face_name.MultipleReplace(string.Empty,"？？？(",")");
+            }else if(face_name.Contains("無(")){
+                face_name = face_name.MultipleReplace(string.Empty,"無(",")");
+            }
+            
+            character.MakePixelPerfect();
+        }
+
+        if(name.Contains("無(")){return;}
+        if(name.Contains("？？？(")){
+            name = "？？？";
+        }
+        nameplate.IsActive = true;
+        nameplate.NameLabel = name;
+        nameplate.PlateColor(false);
+    }
+}

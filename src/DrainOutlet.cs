@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DrainOutlet : MonoBehaviour
+{
+
+    public TweenPosition DrainOutletLeft;
+    public TweenPosition DrainOutletRight;
+
+
+}

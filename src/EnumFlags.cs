@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Enum flags attribute.
+/// </summary>
+public class EnumFlags : PropertyAttribute
+{
+}

@@ -1,0 +1,7 @@
+/*
+ * Declares an empty MonoBehaviour with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class ExportEclipseProject : MonoBehaviour {
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MachineDoor : MonoBehaviour {
+
+	public GameObject machineDoor;
+
+	public void MachineAct(){
+
+		if (!machineDoor.activeInHierarchy){
+
+			machineDoor.SetActive (true);
+
+		} else {
+
+			machineDoor.SetActive (false);
+
+		}
+
+	}
+
+}

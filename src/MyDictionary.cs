@@ -1,0 +1,8 @@
+/*
+ * Empty MonoBehaviour with no fields or behaviour of its own.
+ */
+using UnityEngine;
+
+public class MyDictionary : MonoBehaviour
+{
+}

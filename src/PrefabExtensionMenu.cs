@@ -1,0 +1,8 @@
+/*
+ * Declares an empty editor-side class with no members or behaviour.
+ */
+using UnityEngine;
+using UnityEditor;
+
+public class PrefabExtensionMenu {
+}

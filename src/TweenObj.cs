@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TweenObj : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}
