@@ -9,7 +9,6 @@ using UnityEngine;
 using System.IO;
 using System.Text;
 using System.Xml;
-using DG.Tweening;
 
 /// <summary>
 /// Parts部分でゲーム内パラメータを参照

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Fungus;
 
 public class GameManager18 : BaseGameManager {
 
