@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using EscapeSystem;
-using TextData;
-using TextData.Data;
-using TextData.Data.Content;
-using BralaTix.Extension;
+using static TextData;
+using static TextData.Data;
+using static TextData.Data.Content;
 using System;
 
 public class BaseGameManager : Singleton<BaseGameManager>
@@ -22,8 +21,8 @@ public class BaseGameManager : Singleton<BaseGameManager>
 	#region Property
 	public UIManager GetUI { get; private set; }
 	public TextWindow GetTextWindow { get; private set; }
-	public TextData.Data.TextData GetCommonText { get; private set; }
-	public TextData.Data.TextData GetStageText { get; private set; }
+	public TextData GetCommonText { get; private set; }
+	public TextData GetStageText { get; private set; }
 	public FadeManager GetFade { get; private set; }
 	public ItemManager GetItem { get; private set; }
 	public StageGroup GetStageGroup { get; private set; }

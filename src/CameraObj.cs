@@ -50,7 +50,7 @@ public class CameraObj : MonoBehaviour {
         {
             IsActive = true;
 
-            var load = ScreenShot.LoadScreenShot(size);
+            var load = ScreenShot.LoadScreenShot(size) as Texture2D;
             int width = (int)((float)size / Mathf.Max(Screen.width, Screen.height) * Screen.width);
             var sprite = Sprite.Create(load, new Rect(0, 0, width, size - 100), Vector2.zero);
             sprite.texture.filterMode = FilterMode.Point;

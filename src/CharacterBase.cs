@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TextData.Data.Content;
-using TextPlate;
+using static TextData.Data.Content;
+using static TextPlate;
 
 public class CharacterBase : MonoBehaviour
 {

@@ -162,19 +162,19 @@ public class GameManager22 : BaseGameManager
       if (PlayerPrefs.GetInt("Point") > 0)
       {
         GetPsi.PsiUse();
-        if (GetPsi.selectpsi == GetPsi.psiType.Clairvoyance)
+        if (GetPsi.selectpsi == 2)
         {
           GetUpScreen.IsCloseButton = false;
           AddToStartStageTextSend("通気口念動力"); // Telekinesis via vent
           StartCoroutine(PsiEnd());
         }
-        else if (GetPsi.selectpsi != GetPsi.psiType.Non)
+        else if (GetPsi.selectpsi != 0)
         {
           GetUpScreen.IsCloseButton = false;
           StartCoroutine(PsiMiss01());
         }
       }
-      else if (GetPsi.selectpsi != GetPsi.psiType.Non)
+      else if (GetPsi.selectpsi != 0)
       {
         AddToStartCommonTextSend("超能力ゲージ0"); // Superpower gauge 0.
 
@@ -203,11 +203,11 @@ public class GameManager22 : BaseGameManager
   IEnumerator PsiMiss01()
   {
     yield return new WaitForSeconds(1f);
-    if (GetPsi.selectpsi == GetPsi.psiType.See_through)
+    if (GetPsi.selectpsi == 1)
     {
       AddToStartStageTextSend("通気口透視"); // See-through via vent
     }
-    else if (GetPsi.selectpsi == GetPsi.psiType.Electric)
+    else if (GetPsi.selectpsi == 3)
     {
       AddToStartStageTextSend("通気口電気"); // Electric through vent
     }
@@ -228,20 +228,20 @@ public class GameManager22 : BaseGameManager
         if (PlayerPrefs.GetInt("Point") > 0)
         {
           GetPsi.PsiUse();
-          if (GetPsi.selectpsi == GetPsi.psiType.Electric)
+          if (GetPsi.selectpsi == 3)
           {
             GetUpScreen.IsCloseButton = false;
             AddToStartStageTextSend("電熱線電気"); // Electricity from heating wire
             StartCoroutine(ElekiEnd());
             Session.SetBoolean("電気流した", true);
           }
-          else if (GetPsi.selectpsi != GetPsi.psiType.Non)
+          else if (GetPsi.selectpsi != 0)
           {
             GetUpScreen.IsCloseButton = false;
             StartCoroutine(PsiMiss02());
           }
         }
-        else if (GetPsi.selectpsi != GetPsi.psiType.Non)
+        else if (GetPsi.selectpsi != 0)
         {
           AddToStartCommonTextSend("超能力ゲージ0"); // Superpower gauge 0.
 
@@ -277,11 +277,11 @@ public class GameManager22 : BaseGameManager
   IEnumerator PsiMiss02()
   {
     yield return new WaitForSeconds(1f);
-    if (GetPsi.selectpsi == GetPsi.psiType.See_through)
+    if (GetPsi.selectpsi == 1)
     {
       AddToStartStageTextSend("電熱線透視"); // Heating wire see-through
     }
-    else if (GetPsi.selectpsi == GetPsi.psiType.Clairvoyance)
+    else if (GetPsi.selectpsi == 2)
     {
       AddToStartStageTextSend("電熱線念動力"); // Heating wire telekinesis
     }

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameLibrary;
-using GameLibrary.Common;
-using GameLibrary.EntryObject;
 
 public class GameManager23 : BaseGameManager {
 

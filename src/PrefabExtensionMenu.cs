@@ -2,7 +2,6 @@
  * Declares an empty editor-side class with no members or behaviour.
  */
 using UnityEngine;
-using UnityEditor;
 
 public class PrefabExtensionMenu {
 }

@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using System.Collections;
-using PSDefine;
 
 public class ServerExamination : MonoBehaviour {
 

@@ -138,7 +138,7 @@ public class StageClear : Singleton<StageClear>
 
 		PririVan.PostData pd = new PririVan.PostData( "clearstage", activesceneid );
 
-		StartCoroutine( PririVan.DataTransmission.LogToServer( postdatas: pd ) );
+		StartCoroutine( PririVan.DataTransmission.LogToServer( false, pd ) );
 
 		AudioController.Play( "clear" );
 

@@ -229,9 +229,9 @@ public class TextData
 				{
 					this.platename = _platename;
 					this.face = _face;
-					// Any value other than '有' gives PlateType.No, and any value other than '左'
+					// Any value other than '有' gives PlateType.Name, and any value other than '左'
 					// gives PointType.Right.
-					this.platetype = ( _platetype == "有" ? TextPlate.PlateType.Yes : TextPlate.PlateType.No );
+					this.platetype = ( _platetype == "有" ? TextPlate.PlateType.Icon : TextPlate.PlateType.Name );
 					this.pointtype = ( _pointtype == "左" ? TextPlate.PointType.Left : TextPlate.PointType.Right );
 					this.text = _text;
 				}

@@ -492,7 +492,7 @@ public class TextWindow : Singleton<TextWindow>
             return;
         }
 
-        if (linedeta.pointtype == TextPlate.PointType.No)
+        if (linedeta.pointtype == TextPlate.PointType.None)
         {
             return;
         }

@@ -46,7 +46,7 @@ namespace PririVan
     {
       WWWForm adddata = new WWWForm();
 
-      adddata.AddField("hash", PlayerPrefs.GetString("クッキー", "sm000000000000"));
+      adddata.AddField("hash", PlayerPrefs.GetString("hash", "sm000000000000"));
 
       if (ostype)
       {

@@ -59,11 +59,11 @@ namespace Ad.WebView
 				aid = "10177";
 			#endif
 			// gravity で使用するWEBを分ける
-			// none はheaderを使用
+			// TOP_CENTER はheaderを使用
 			// それ以外のプロパティはfooter
 			url = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/footer.php", "?os=", "android", "&aid=", aid, "&type=", param.TypeToString );
 
-			if( param.gravity == AdSettings.WebView.AdWebViewSettings.Gravity.none ) {
+			if( param.gravity == AdSettings.WebView.AdWebViewSettings.Gravity.TOP_CENTER ) {
 				url = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/banner/header.php", "?os=", "android", "&aid=", aid, "&type=", param.TypeToString );
 
 				margin.Bottom = Screen.height - Mathf.CeilToInt( 50f * DeviceInfo.WebDpiRatio );

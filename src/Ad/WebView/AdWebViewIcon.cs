@@ -54,7 +54,7 @@ namespace Ad.WebView
 			int size = Mathf.CeilToInt( Mathf.Min( margin.Width, margin.Height ) * DeviceInfo.DpiRatio );
 			DebugEx.AdLog( "size--->" + size );
 
-			if( param.mode == AdSettings.WebView.AdWebViewSettings.DrawMode.mode_1 ) {
+			if( param.mode == AdSettings.WebView.AdWebViewSettings.IconInfo.Mode.Company ) {
 				url = PublicMethod.StringBuild( ServerExamination.BaseURL.Replace ( "psi", "ap_bana" ), "escape_webview/escape_icon.php", "?os=", "android", "&aid=", "10177", "&iconsize=", size, "&bkcolor=FFFFFF" );
 			}else {
 				url = PublicMethod.StringBuild( ServerExamination.BaseURL, "webview/icon.php", "?os=", "android", "&aid=", "10177", "&type=", param.TypeToString, "&iconsize=", size, "&bkcolor=FFFFFF" );

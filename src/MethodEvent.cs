@@ -1,0 +1,4 @@
+/// <summary>
+/// 背景オブジェクトのタグに登録するイベント
+/// </summary>
+public delegate void MethodEvent();
