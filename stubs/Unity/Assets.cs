@@ -203,14 +203,22 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load<Object>(path); }
 
+		/// <summary>A ScriptableObject gets its serialized fields from the JSON file and is enabled
+		/// once it is known under its path, as a loading asset is.</summary>
 		public static T Load<T>(string path) where T : Object
 		{
-			if (cache.TryGetValue(typeof(T).Name + ":" + path, out var hit)) return hit as T;
+			string key = typeof(T).Name + ":" + path;
+			if (cache.TryGetValue(key, out var hit)) return hit as T;
 			string file = Find(path);
 			if (file == null) return null;
-			Object asset = typeof(ScriptableObject).IsAssignableFrom(typeof(T)) ? LoadScriptable(typeof(T), file) : LoadText(file);
-			cache[typeof(T).Name + ":" + path] = asset;
-			return asset as T;
+			if (!typeof(ScriptableObject).IsAssignableFrom(typeof(T))) return (cache[key] = LoadText(file)) as T;
+			var so = (Object)Activator.CreateInstance(typeof(T), true);
+			so.name = Path.GetFileNameWithoutExtension(file);
+			using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
+				Fill(so, typeof(T), doc.RootElement);
+			cache[key] = so;
+			Engine.Send(so, "OnEnable", null);
+			return so as T;
 		}
 
 		public static T[] LoadAll<T>(string path) where T : Object
@@ -229,17 +237,6 @@ namespace UnityEngine
 		static TextAsset LoadText(string file)
 		{
 			return new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file) };
-		}
-
-		/// <summary>Fills the asset's serialized fields from the JSON file, then enables it.</summary>
-		static Object LoadScriptable(Type type, string file)
-		{
-			var so = (Object)Activator.CreateInstance(type, true);
-			so.name = Path.GetFileNameWithoutExtension(file);
-			using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-				Fill(so, type, doc.RootElement);
-			Engine.Send(so, "OnEnable", null);
-			return so;
 		}
 
 		static void Fill(object target, Type type, JsonElement json)

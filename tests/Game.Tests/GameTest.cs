@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net.Http;
+using StandIn.Server;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -7,16 +9,28 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Each test starts a fresh player whose save data lives in a folder of its own.</summary>
+	/// <summary>Each test starts a fresh player whose save data lives in a folder of its own; the
+	/// game's server is the stand-in, reached through the HTTP proxy setting.</summary>
 	public abstract class GameTest : IDisposable
 	{
+		protected static readonly GameServer Server = StartServer();
+
 		protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+		static GameServer StartServer()
+		{
+			var server = new GameServer();
+			HttpClient.DefaultProxy = server.Proxy;
+			return server;
+		}
 
 		protected GameTest()
 		{
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
 			Engine.SceneBuilder = null;
 			Engine.Reset();
+			Server.Failing = false;
+			CameraFade.IsFadeLock = false;
 		}
 
 		public virtual void Dispose()

@@ -1,0 +1,2 @@
+<!DOCTYPE html>
+<html><body>escape_icon</body></html>

@@ -1,0 +1,2 @@
+<!DOCTYPE html>
+<html><body>hint</body></html>

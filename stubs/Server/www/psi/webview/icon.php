@@ -1,0 +1,2 @@
+<!DOCTYPE html>
+<html><body>icon</body></html>
