@@ -185,6 +185,7 @@ namespace UnityEngine.StandIn
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (!g.components.Any(c => req.type.IsInstanceOfType(c))) AddComponent(g, req.type);
 			var comp = (Component)Activator.CreateInstance(type, true);
+			Defaults(comp, type, 0);
 			comp.go = g;
 			g.components.Add(comp);
 			if (comp is MonoBehaviour mb && g.activeInHierarchy && building == null) Wake(mb);
@@ -539,6 +540,20 @@ namespace UnityEngine.StandIn
 			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (Serialized(f)) f.SetValue(to, CloneValue(f.GetValue(from), f.FieldType, map));
+		}
+
+		/// <summary>Unity never leaves a serialized string, list, array or serializable class null: fills such fields.</summary>
+		static void Defaults(object target, Type type, int depth)
+		{
+			for (var t = type; depth < 7 && t != null && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					var ft = f.FieldType;
+					if (!Serialized(f) || ft.IsValueType || typeof(Object).IsAssignableFrom(ft) || f.GetValue(target) != null) continue;
+					object v = ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : New(ft);
+					if (!(v is string) && !(v is IList)) Defaults(v, ft, depth + 1);
+					f.SetValue(target, v);
+				}
 		}
 
 		/// <summary>A new object of a serializable type, made without a constructor when it has no parameterless one.</summary>

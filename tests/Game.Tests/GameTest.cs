@@ -13,7 +13,7 @@ namespace Game.Tests
 	/// game's server is the stand-in, reached through the HTTP proxy setting.</summary>
 	public abstract class GameTest : IDisposable
 	{
-		protected static readonly GameServer Server = StartServer();
+		public static readonly GameServer Server = StartServer();
 
 		protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
