@@ -399,8 +399,13 @@ namespace UnityEngine.StandIn
 			while (c.stack.Count > 0)
 			{
 				var top = c.stack.Peek();
-				bool more = false;
-				Guard(() => more = top.MoveNext());
+				bool more = false, failed = true;
+				Guard(() =>
+				{
+					more = top.MoveNext();
+					failed = false;
+				});
+				if (failed) c.stack.Clear();
 				if (c.done) return;
 				if (!more)
 				{

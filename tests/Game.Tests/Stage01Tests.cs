@@ -4,16 +4,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class Stage01To08Tests : GameTest
+	public class Stage01Tests : GameTest
 	{
-		[Fact]
-		public void Stage01()
+		/// <summary>Stage 01 loaded, its tutorial read and its opening text closed.</summary>
+		internal static StageScene Start(string room01 = "")
 		{
 			PlayerPrefs.SetInt("Point", 100);
-			var s = StageScene.Load<GameManager01>(1, "Room01: ; Room02: ; Room03:",
+			var s = StageScene.Load<GameManager01>(1, "Room01: " + room01 + "; Room02: ; Room03:",
 				"WallBoxRoom02St01: ; EnvelopeSt01: EnvelopeSt01 Envelope_PsiSt01; BoxSt01: Box_CoverSt01; ClearItemSt01: ;" +
 				"TenkeySt01: LeftBtnUp LeftBtnUnder CenterBtnUp CenterBtnUnder RightBtnUp RightBtnDown Left01 Left02 Left03 Left04 Left05 Center01 Center02 Center03 Center04 Center05 Right01 Right02 Right03 Right04 Right05");
-			int posts = Server.Posts.Count;
 			Assert.True(((GameObject)s.Manager.Get("tutorial_start")).activeSelf);
 			s.Tap("TutorialTap");
 			s.Tutorial.OnNext();
@@ -23,6 +22,14 @@ namespace Game.Tests
 			s.Wait();
 			Assert.Equal("ステージ開始イベント", s.Read());
 			Assert.False(s.Stages.IsObjColl);
+			return s;
+		}
+
+		[Fact]
+		public void Stage01()
+		{
+			int posts = Server.Posts.Count;
+			var s = Start();
 
 			s.Tap("TapWallBoxRoom02St01");
 			Assert.Equal("ケース", s.Read());
