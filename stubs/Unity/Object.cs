@@ -237,8 +237,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.method == methodName); }
 
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
-
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 	}
 
