@@ -783,6 +783,7 @@ public class GameManager13 : BaseGameManager
 
 			boxcoveropen.SetActive (true);
 			boxcoverflg = true;
+			Session.SetBoolean ("テンキーOK", true);
 			StartCoroutine (TenkeyOk());
 			AddToStartCommonTextSend ("入力正解");
 
