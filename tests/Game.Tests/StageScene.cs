@@ -33,7 +33,7 @@ namespace Game.Tests
 		public Tutorial Tutorial;
 
 		/// <summary>Every item sprite the stages put in an item box.</summary>
-		static readonly string[] ItemSprites = Enumerable.Range(1, 25).SelectMany(n => new[] { "case_on", "wire", "wire_key", "bluetube", "handle", "can", "code", "cloth", "spray", "paper", "match", "key", "case", "light_bulb", "up_box", "weight15", "weight25", "weight35", "knife", "bear", "egg", "lamp", "eraser", "card", "lemon", "lemon_cut", "testtube", "testtube_blue", "usb", "parts", "parts_1", "parts_2", "ice", "capsule", "memo", "trump", "key_in", "light", "exit" }.Select(i => "st" + n + "_item_" + i)).ToArray();
+		static readonly string[] ItemSprites = Enumerable.Range(1, 25).SelectMany(n => new[] { "case_on", "wire", "wire_key", "bluetube", "handle", "can", "code", "cloth", "spray", "paper", "match", "key", "case", "light_bulb", "up_box", "weight_15", "weight_25", "weight_35", "knife", "bear", "egg", "lamp", "eraser", "card", "lemon", "lemon_cut", "testtube", "testtube_blue", "usb", "parts", "parts_1", "parts_2", "ice", "capsule", "memo", "trump", "key_in", "light", "exit" }.Select(i => "st" + n + "_item_" + i)).ToArray();
 
 		/// <summary>Registers the scene and loads it as "StageNN"; runs until the stage has faded in.</summary>
 		public static StageScene Load<T>(int stage, string rooms, string upscreens) where T : BaseGameManager
