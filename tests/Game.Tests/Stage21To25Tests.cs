@@ -1,0 +1,212 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class Stage21To25Tests : GameTest
+	{
+		[Fact]
+		public void Stage21()
+		{
+			PlayerPrefs.SetInt("Point", 100);
+			var s = StageScene.Load<GameManager21>(21, "Room01: 缶St21; Room02: パーツSt21",
+				"Room02BenchSt21: Part02ObjSt21; ItemParts02St21: ; ItemCanFrontSt21: ItemCanInPsiSt21;" +
+				"ShelfRoom08St21: ; ShelfOpenRoom08St21: Part01ObjSt21; ItemParts01St21: ; ItemParts03St21: ; ClearItemSt21: ;" +
+				"LockSt21: PinkLockSt21+TweenRotation GreenLockSt21+TweenRotation BlueLockSt21+TweenRotation PinkLockBaseSt21 GreenLockBaseSt21 BlueLockBaseSt21");
+			s.UpObject("ItemCanInPsiSt21").SetActive(false);
+			int posts = Server.Posts.Count;
+			s.Tap("TapBenchRoom02St21").Tap("TapPart01ItemSt21");
+			Assert.Equal("パーツ持ち手ゲット", s.Read());
+			Assert.False(s.UpObject("Part02ObjSt21").activeSelf);
+			s.Tap("TapCanobjSt21");
+			Assert.Equal("缶ゲット", s.Read());
+			s.Select("st21_item_can");
+			s.Select("st21_item_can");
+			Assert.Equal("缶アップ", s.Read());
+			s.Power(2);
+			s.Tap("TapUpCanSt21", 1.5f);
+			Assert.Equal("缶念動力", s.Read());
+			s.Wait(3f);
+			s.Power(1);
+			s.Tap("TapUpCanSt21", 0.2f);
+			Assert.Equal("缶透視", s.Read());
+			Assert.True(s.UpObject("ItemCanInPsiSt21").activeSelf);
+			s.Wait(3f);
+			Assert.Equal(80, PlayerPrefs.GetInt("Point"));
+
+			s.Tap("TapWallShelfRoom08St21");
+			Assert.Equal("玄関横棚", s.Read());
+			s.Tap("TapUpWallShelfRoom08St21");
+			Assert.Equal("入力装置", s.Read());
+			foreach (var (lockname, turns) in new[] { ("TapLockPink", 6), ("TapLockGreen", 2), ("TapLockBlue", 2) })
+				for (int i = 0; i < turns; i++) s.Tap(lockname, 0.6f);
+			s.Wait(1f);
+			Assert.Equal("入力正解", s.Read());
+			s.Tap("TapItemParts02St21");
+			Assert.Equal("パーツ先ゲット", s.Read());
+			s.Select("st21_item_parts_1");
+			s.Tap("TapUpParts01");
+			Assert.Equal("パーツ合成", s.Read());
+			Assert.Equal(new[] { "st21_item_parts", "st21_item_can" }, s.Boxes.FindAll(b => b.IsItem).ConvertAll(b => b.ItemName));
+
+			s.Select("st21_item_parts");
+			s.Tap("TapUpCanSt21");
+			Assert.Equal("ステージクリア", s.Read());
+			s.CloseUp();
+			s.AssertCleared(21, posts);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void Stage22()
+		{
+			PlayerPrefs.SetInt("Point", 100);
+			var s = StageScene.Load<GameManager22>(22, "Room01:",
+				"VentRoom06St22: ; VentOpenRoom06St22: IceObjSt22 IceItemObjSt22; ItemIceSt22: ; WallShelfRoom02St22: HeatwaveOffSt22 HeatwaveOnSt22 IceUseObjSt22 CapsuleObjSt22;" +
+				"ItemCapsuleSt22: ; ItemMemoSt22: ; CardboardRoom07St22: CardObjSt22; ClearItemSt22: ; TenkeySt17: Btn01Off Btn02Off Btn03Off Btn04Off Btn05Off Btn06Off Btn07Off Btn08Off Btn09Off");
+			foreach (var hidden in new[] { "HeatwaveOnSt22", "IceUseObjSt22", "CapsuleObjSt22", "CardObjSt22" }) s.UpObject(hidden).SetActive(false);
+			int posts = Server.Posts.Count;
+			s.Tap("TapDrawerRoom06St22").Tap("TapUpDrawerRoom06St22");
+			s.Power(1);
+			s.Tap("TapIceItem", 1.5f);
+			Assert.Equal("通気口透視", s.Read());
+			s.Wait(3f);
+			s.Power(2);
+			s.Tap("TapIceItem", 0.2f);
+			Assert.Equal("通気口念動力", s.Read());
+			s.Wait(2.5f);
+			Assert.Equal("氷塊ゲット", s.Read());
+			Assert.False(s.UpObject("IceObjSt22").activeSelf);
+			Assert.Equal("st22_item_ice", s.Boxes[0].ItemName);
+			s.Wait(1f);
+
+			s.Tap("TapWallShelfRoom02St22");
+			Assert.Equal("電熱線アップ", s.Read());
+			s.Power(3);
+			s.Tap("TapUpWallShelfRoom02St22", 0.2f);
+			Assert.Equal("電熱線電気", s.Read());
+			s.Wait(3f);
+			Assert.True(s.UpObject("HeatwaveOnSt22").activeSelf);
+			Assert.Equal(70, PlayerPrefs.GetInt("Point"));
+			s.Select("st22_item_ice");
+			s.Tap("TapUpWallShelfRoom02St22", 2.5f);
+			Assert.Equal("氷塊使用", s.Read());
+			Assert.True(s.UpObject("CapsuleObjSt22").activeSelf);
+			s.Tap("TapItemCapsule");
+			Assert.Equal("カプセルゲット", s.Read());
+			s.Tap("TapUpCapsule");
+			Assert.Equal("メモゲット", s.Read());
+			Assert.Equal("st22_item_memo", s.Boxes[0].ItemName);
+
+			s.Tap("TapCardboardRoom07St22").Tap("TapUpCardboardSt22");
+			Assert.Equal("入力装置", s.Read());
+			foreach (var key in new[] { "TapTenkey08", "TapTenkey01", "TapTenkey06", "TapTenkey03" }) s.Tap(key, 0.2f);
+			Assert.Equal("入力正解", s.Read());
+			Assert.True(s.UpObject("CardObjSt22").activeSelf);
+			s.Wait(1f);
+			s.Tap("TapClearCard");
+			Assert.Equal("ステージクリア", s.Read());
+			s.CloseUp();
+			s.AssertCleared(22, posts);
+			Assert.Empty(Engine.Errors);
+		}
+
+		/// <summary>A tenkey's objects: per wheel its Up/Under buttons and its ten digits.</summary>
+		static string Wheels(int count)
+		{
+			return string.Join(" ", Enumerable.Range(1, count).SelectMany(w => new[] { $"Btn{w:d2}Up", $"Btn{w:d2}Under" }
+				.Concat(Enumerable.Range(0, 10).Select(d => $"Tenkey{w:d2}_{d:d2}"))));
+		}
+
+		[Fact]
+		public void Stage23()
+		{
+			PlayerPrefs.SetInt("Point", 100);
+			var s = StageScene.Load<GameManager23>(23, "Room01:",
+				"HighShelfRoom02St23: UsbItemSt23; ItemUsbSt23: ; DeskRoom03St20: ; PcSt23: PcMemoSt23; PaperRoom05St23: ; Memo01St23: ;" +
+				"DrawerCloseRoom03St23: ; DrawerOpenRoom03St23: ; ClearItemSt23: ; TenkeySt23: " + Wheels(3));
+			s.UpObject("PcMemoSt23").SetActive(false);
+			int posts = Server.Posts.Count;
+			s.Tap("TapPaperRoom05St23").Tap("TapUpPaperSt23");
+			Assert.Equal("ヒント", s.Read());
+			s.Tap("TapHighShelfRoom02St23");
+			Assert.Equal("高棚アップ", s.Read());
+			s.Power(3);
+			s.Tap("TapItemUsbSt23", 1.5f);
+			Assert.Equal("高棚電気", s.Read());
+			s.Wait(3f);
+			s.Power(2);
+			s.Tap("TapItemUsbSt23", 0.2f);
+			Assert.Equal("高棚念動力", s.Read());
+			s.Wait(2f);
+			Assert.Equal("USBゲット", s.Read());
+			Assert.False(s.UpObject("UsbItemSt23").activeSelf);
+			s.Wait(1f);
+			s.CloseUp();
+			s.Tap("TapHighShelfRoom02St23");
+			Assert.Equal("高棚", s.Read());
+
+			s.Tap("TapDeskRoom03St23").Tap("TapPcSt23");
+			Assert.Equal("PCアップ", s.Read());
+			s.Select("st20_item_usb");
+			s.Tap("TapUpPcSt23");
+			Assert.Equal("USB使用", s.Read());
+			Assert.True(s.UpObject("PcMemoSt23").activeSelf);
+			Assert.False(s.Boxes[0].IsItem);
+
+			s.Tap("TapShelfRoom03St23").Tap("TapUpShelfTopSt23");
+			Assert.Equal("入力装置", s.Read());
+			s.Tap("TapTnekey02Down", 0.1f);
+			for (int i = 0; i < 4; i++) s.Tap("TapTenkey01Up", 0.1f);
+			Assert.True(s.UpObject("Tenkey01_04").activeSelf && !s.UpObject("Tenkey01_03").activeSelf);
+			Assert.Equal("入力正解", s.Read());
+			s.Wait(1f);
+			s.Tap("TapClearCard");
+			Assert.Equal("ステージクリア", s.Read());
+			s.CloseUp();
+			s.AssertCleared(23, posts);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void Stage24()
+		{
+			PlayerPrefs.SetInt("Point", 100);
+			var s = StageScene.Load<GameManager24>(24, "Room01: ; Room02: トランプSt24",
+				"Room02BenchSt24: TrumpObjSt24; ItemTrumpSt24: TrumpPsiSt24; ShelfRoom05St24: ; DeskRoom06St24: ; DeskOpenRoom06St24: ; ClearItemSt24: ;" +
+				"TenkeySt24: " + Wheels(5));
+			s.UpObject("TrumpPsiSt24").SetActive(false);
+			int posts = Server.Posts.Count;
+			s.Tap("TapBenchRoom02St24").Tap("TapItemTrumpSt24");
+			Assert.Equal("トランプゲット", s.Read());
+			Assert.False(StageGroup.GetStageObject("トランプSt24").activeSelf);
+			s.Power(2);
+			s.Tap("TapUpItemTrumpSt24", 1.5f);
+			Assert.Equal("トランプ念動力", s.Read());
+			s.Wait(3f);
+			s.Power(1);
+			s.Tap("TapUpItemTrumpSt24", 0.2f);
+			Assert.Equal("トランプ透視", s.Read());
+			Assert.True(s.UpObject("TrumpPsiSt24").activeSelf);
+			s.Wait(3f);
+			s.Tap("TapShelfRoom05St24");
+			Assert.Equal("ボール棚", s.Read());
+
+			s.Tap("TapDeskRoom06St24").Tap("TapUpDeskRoom06St24");
+			Assert.Equal("入力装置", s.Read());
+			foreach (var (key, presses) in new[] { ("TapTenkey01Up", 6), ("TapTnekey02Down", 1), ("TapTenkey04Up", 3), ("TapTnekey05Down", 3) })
+				for (int i = 0; i < presses; i++) s.Tap(key, 0.1f);
+			Assert.Equal("入力正解", s.Read());
+			s.Wait(1f);
+			s.Tap("TapUpDeskRoom06St24");
+			Assert.Equal("UpDeskOpenRoom06St24", s.Up.NowUpScreenName);
+			s.Tap("TapClearCard");
+			Assert.Equal("ステージクリア", s.Read());
+			s.CloseUp();
+			s.AssertCleared(24, posts);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+}
