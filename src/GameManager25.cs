@@ -68,6 +68,7 @@ public class GameManager25 : BaseGameManager
         keyobj = UpScreenGroup.GetUpObject("BoardKeySt25");
         barrierobj = UpScreenGroup.GetUpObject("BarrierSt25");
         backbarrier = StageGroup.GetStageObject("バリアSt25");
+        shelfblack = UpScreenGroup.GetUpObject("BlackSt25");
         shelflight = UpScreenGroup.GetUpObject("BlackSt25");
         keyexitobj = UpScreenGroup.GetUpObject("ExitKeyObjSt25");
         lightshineobj = UpScreenGroup.GetUpObject("BlackSt25");

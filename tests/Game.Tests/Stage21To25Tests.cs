@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -206,6 +207,71 @@ namespace Game.Tests
 			Assert.Equal("ステージクリア", s.Read());
 			s.CloseUp();
 			s.AssertCleared(24, posts);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void Stage25()
+		{
+			PlayerPrefs.SetInt("Point", 100);
+			var s = StageScene.Load<GameManager25>(25, string.Join("; ", Enumerable.Range(1, 8).Select(r => $"Room{r:d2}: Room{r:d2}真っ暗 懐中電灯光Room{r:d2}St25" + (r == 1 ? " バリアSt25" : r == 6 ? " 光St25" : ""))),
+				"Room01_PaperSt25: ; PaperMemoSt25: BoardKeyPsiSt25 BoardKeySt25; ItemBoardKeySt25: ; BoardSt25: BoardCoverSt25 BoardOnSt25 BoardOffSt25 BarrierSt25;" +
+				"VentRoom06St25: VentShineSt25; VentOpenRoom06St25: LightObjSt25; ItemLightSt25: ; WallShelfRoom02St25: BlackSt25 ExitKeyObjSt25; ItemExitKeySt25: ");
+			GameObject Room(string name) => StageGroup.GetStageObject(name);
+			foreach (var r in Enumerable.Range(1, 8))
+			{
+				Room($"Room{r:d2}真っ暗").SetActive(false);
+				Room($"懐中電灯光Room{r:d2}St25").SetActive(false);
+			}
+			s.UpObject("BoardKeyPsiSt25").SetActive(false);
+			s.Tap("TapPaperRoom01St25").Tap("TapUpPaperRoom01St25");
+			Assert.Equal("メモアップ", s.Read());
+			s.Power(2);
+			s.Tap("TapUpPaperSt25", 1.5f);
+			Assert.Equal("メモ念動力", s.Read());
+			s.Wait(3f);
+			s.Power(1);
+			s.Tap("TapUpPaperSt25", 0.2f);
+			Assert.Equal("メモ透視", s.Read());
+			Assert.True(s.UpObject("BoardKeyPsiSt25").activeSelf);
+			s.Wait(3f);
+			s.Tap("TapItemKeySt25");
+			Assert.Equal("鍵ゲット", s.Read());
+
+			s.Tap("TapCover");
+			Assert.Equal("カバーアップ", s.Read());
+			s.Select("st25_item_key_in");
+			s.Tap("TapUpCover");
+			Assert.Equal("カバー鍵開け", s.Read());
+			Assert.False(s.UpObject("BoardCoverSt25").activeSelf);
+			s.Power(3);
+			s.Tap("TapUpCover", 0.2f);
+			Assert.Equal("配電盤電気", s.Read());
+			Assert.True(Room("Room02真っ暗").activeSelf && !Room("バリアSt25").activeSelf && !s.UpObject("BarrierSt25").activeSelf);
+			s.Wait(3f);
+
+			s.Tap("TapDrawerRoom06St25");
+			Assert.Equal("通気口アップ", s.Read());
+			s.Tap("TapUpDrawerRoom06St25");
+			s.Power(2);
+			s.Tap("TapItemLightSt25", 0.2f);
+			Assert.Equal("通気口念動力", s.Read());
+			s.Wait(2.5f);
+			Assert.Equal("懐中電灯ゲット", s.Read());
+			Assert.True(!Room("Room02真っ暗").activeSelf && Room("懐中電灯光Room02St25").activeSelf);
+			Assert.Equal(60, PlayerPrefs.GetInt("Point"));
+			s.Wait(1f);
+
+			s.Tap("TapWallShelfRoom02St25");
+			s.Select("st25_item_light");
+			s.Tap("TapUpWallShelfRoom02St25");
+			Assert.DoesNotContain(s.Boxes, b => b.IsItem);
+			s.Tap("TapExitKey");
+			Assert.Equal("出口鍵ゲット", s.Read());
+			s.Select("st25_item_exit");
+			s.Tap("TapExitDoor");
+			Assert.Equal(1, PlayerPrefs.GetInt("ステージ25_クリア"));
+			Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Ending", 5f));
 			Assert.Empty(Engine.Errors);
 		}
 	}
