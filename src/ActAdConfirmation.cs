@@ -53,6 +53,7 @@ public class ActAdConfirmation : MonoBehaviour
         AudioObject audio = AudioController.Play("ok");
         CoroutineCommon.CallWaitForSeconds(audio.clipLength, () =>
         {
+            UnityAdsUtility.UnityAdsShow();
         });
     }
 
