@@ -29,7 +29,7 @@ public class DataFile : MonoBehaviour
 
 					if (!string.IsNullOrEmpty(www.text))
 					{
-						string path = Application.persistentDataPath + "/StageData.txt";
+						string path = Application.persistentDataPath + "/StageData/StageData.txt";
 						string directoryPath = System.IO.Path.GetDirectoryName(path);
 						if (!System.IO.Directory.Exists(directoryPath))
 						{

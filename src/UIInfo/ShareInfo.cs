@@ -35,7 +35,7 @@ namespace UIInfo {
 			WWWForm form = new WWWForm ();
 			form.AddField ("com", 0);
 
-			string texturl = "share/str.php" + "?os=android";
+			string texturl = ServerExamination.BaseURL + "share/str.php" + "?os=android";
 			using (WWW www = new WWW (texturl, form)) {
 
 				yield return www;
