@@ -18,7 +18,7 @@ namespace Game.Tests
 				"DeskLeftOpenRoom04St06: CardSt06; ClearItemSt06:");
 			int posts = Server.Posts.Count;
 			// objects the scene holds hidden until the stage shows them
-			foreach (var hidden in new[] { "CoverClairvoyageSt06", "CoverDoorSt06", "HandleobjSt06", "PinkLiquidSt06" }) s.UpObject(hidden).SetActive(false);
+			s.Hide("CoverClairvoyageSt06", "CoverDoorSt06", "HandleobjSt06", "PinkLiquidSt06");
 
 			s.Tap("TapBoxRoom01St06");
 			Assert.Equal("箱", s.Read());
@@ -153,7 +153,7 @@ namespace Game.Tests
 				"LockSt08: StarLockSt08+TweenRotation StarLockBaseSt08 CircleLockSt08+TweenRotation CircleLockBaseSt08 PentagonLockSt08+TweenRotation PentagonLockBaseSt08;" +
 				"DeskRightOpenRoom04St08: ; ClearItemSt08:");
 			int posts = Server.Posts.Count;
-			foreach (var hidden in new[] { "ClothFoamSt08", "BookOpenObjSt08" }) s.UpObject(hidden).SetActive(false);
+			s.Hide("ClothFoamSt08", "BookOpenObjSt08");
 
 			s.Tap("TapDeskRoom03St08").Tap("TapSpraySt08");
 			Assert.Equal("スプレーゲット", s.Read());

@@ -13,17 +13,6 @@ namespace Game.Tests
 			return string.Join(" ", dials.SelectMany(d => Enumerable.Range(0, 10).Select(k => d + "0" + k)));
 		}
 
-		/// <summary>Hides the objects the scene holds hidden until the stage shows them.</summary>
-		static void Hidden(StageScene s, params string[] names)
-		{
-			foreach (var n in names) s.UpObject(n).SetActive(false);
-		}
-
-		static void Taps(StageScene s, string handler, int count)
-		{
-			for (int i = 0; i < count; i++) s.Tap(handler, 0.1f);
-		}
-
 		[Fact]
 		public void Stage09()
 		{
@@ -32,7 +21,7 @@ namespace Game.Tests
 				"Room01BoxSt09: MemoObjSt09; ItemMemoSt09: MemoPsiTextSt09; Room04BoxSt09: MatchObjPsiSt09; Room04BoxMoveSt09: MatchObjSt09; ItemMatchSt09: ;" +
 				"DrawerCloseRoom03St09: ; DrawerOpenRoom03St09: CardObjSt09; ClearItemSt09: ;" +
 				"TenkeySt09: Btn01Up Btn01Under Btn02Up Btn02Under Btn03Up Btn03Under " + Digits("Tenkey01_", "Tenkey02_", "Tenkey03_"));
-			Hidden(s, "MatchObjPsiSt09", "MemoPsiTextSt09");
+			s.Hide("MatchObjPsiSt09", "MemoPsiTextSt09");
 			int posts = Server.Posts.Count;
 			s.Tap("TapRoom01BoxSt09");
 			Assert.Equal("箱", s.Read());
@@ -72,9 +61,9 @@ namespace Game.Tests
 			Assert.Equal("チェスト", s.Read());
 			s.Tap("TapUpRoom03ShelfOpenSt09").Tap("TapUpRoom03ShelfSt09");
 			Assert.Equal("入力装置", s.Read());
-			Taps(s, "TapTnekey01Down", 3);
-			Taps(s, "TapTnekey02Down", 1);
-			Taps(s, "TapTenkey03Up", 5);
+			s.Taps("TapTnekey01Down", 3);
+			s.Taps("TapTnekey02Down", 1);
+			s.Taps("TapTenkey03Up", 5);
 			Assert.Equal("入力正解", s.Said);
 			Assert.True(s.UpObject("Tenkey01_07").activeSelf && s.UpObject("Tenkey02_09").activeSelf && !s.UpObject("Tenkey03_04").activeSelf);
 			s.Wait(1f);
@@ -97,7 +86,7 @@ namespace Game.Tests
 				"ItemCaseUpSt10: CaseLockLeftCloseSt10 CaseLockRightCloseSt10 CaseLockLeftOpenSt10 CaseLockRightOpenSt10;" +
 				"LightSt10: LightBulbInObjSt10 ThunderObjSt10 LightBlueSt10 LightRedSt10 LightWhiteSt10;" +
 				"TenkeySt10: LeftBtnUp LeftBtnUnder CenterBtnUp CenterBtnUnder RightBtnUp RightBtnDown " + Digits("Left", "Center", "Right"));
-			Hidden(s, "CaseLockLeftOpenSt10", "CaseLockRightOpenSt10", "LightBulbInObjSt10", "LightRedSt10");
+			s.Hide("CaseLockLeftOpenSt10", "CaseLockRightOpenSt10", "LightBulbInObjSt10", "LightRedSt10");
 			int posts = Server.Posts.Count;
 			s.Tap("TapRoom02BenchSt10").Tap("TapItemKeySt10");
 			Assert.Equal("鍵ゲット", s.Read());
@@ -142,8 +131,8 @@ namespace Game.Tests
 
 			s.Tap("TapRoom05DoorSt10");
 			Assert.Equal("入力装置", s.Read());
-			Taps(s, "TapTenkeyLeftUp", 3);
-			Taps(s, "TapTenkeyCenterDown", 2);
+			s.Taps("TapTenkeyLeftUp", 3);
+			s.Taps("TapTenkeyCenterDown", 2);
 			Assert.True(s.UpObject("Left04").activeSelf && !s.UpObject("Left01").activeSelf && s.UpObject("Center09").activeSelf);
 			s.Wait();
 			Assert.Equal("ステージクリア", s.Read());
@@ -162,7 +151,7 @@ namespace Game.Tests
 				"Room01BoxSt11: Weight25ObjSt11; ItemWeight25St11: ; WallShelfRoom02St11: Weight35ItemSt11; ItemWeight35St11: ; BoxRoom04St11: BoxRopeSt11;" +
 				"ItemWeight15St11: ; ClearItemSt11: ; ScaleSt11: ScaleOpenSt11 CardObjSt11 ScaleLeftSt11 ScaleParallelSt11 ScaleRightSt11 " + weights +
 				" ScaleParallel15St11 ScaleParallelLeft25St11 ScaleParallelLeft35St11 ScaleParallelRight25St11 ScaleParallelRight35St11");
-			Hidden(s, "ScaleOpenSt11", "ScaleParallelSt11");
+			s.Hide("ScaleOpenSt11", "ScaleParallelSt11");
 			int posts = Server.Posts.Count;
 			s.Tap("TapRoom01BoxSt11").Tap("TapWeight25ItemSt11");
 			Assert.Equal("おもりゲット", s.Read());
@@ -216,7 +205,7 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<GameManager12>(12, "Room01:",
 				"WallShelfRoom02St12: CanDownSt12 CanupSt12; DeskLeftRoom04St12: ; TenkeySt12: ; DeskLeftOpenRoom04St12: WireObjSt12 WireCutObjSt12; ClearItemSt12:");
-			Hidden(s, "CanupSt12", "WireCutObjSt12");
+			s.Hide("CanupSt12", "WireCutObjSt12");
 			int posts = Server.Posts.Count;
 			s.Tap("TapWallShelfRoom02St12");
 			Assert.Equal("缶ペットボトルアップ", s.Read());

@@ -7,20 +7,6 @@ namespace Game.Tests
 {
 	public class Stage13To16Tests : GameTest
 	{
-		/// <summary>A tenkey screen's objects: per dial the two buttons and the ten digits.</summary>
-		static string Tenkey(int dials)
-		{
-			return string.Join(" ", Enumerable.Range(1, dials).SelectMany(i => new[] { $"Btn0{i}Up", $"Btn0{i}Under" }
-				.Concat(Enumerable.Range(0, 10).Select(d => $"Tenkey0{i}_0{d}"))));
-		}
-
-		/// <summary>Turns dials: "TapTenkey01Up" etc. tapped n times each.</summary>
-		static void Dial(StageScene s, params (string handler, int n)[] taps)
-		{
-			foreach (var (handler, n) in taps)
-				for (int i = 0; i < n; i++) s.Tap(handler, 0.1f);
-		}
-
 		static StageScene Load<T>(int stage, string rooms, string upscreens) where T : BaseGameManager
 		{
 			PlayerPrefs.SetInt("Point", 100);
@@ -30,12 +16,12 @@ namespace Game.Tests
 		[Fact]
 		public void Stage13()
 		{
-			var s = Load<GameManager13>(13, "Room01: ; Room02:", "WallShelfRoom02St13: BoxOpenSt13 KnifeObjSt13 BearObjSt13; TenkeySt13: " + Tenkey(4) +
+			var s = Load<GameManager13>(13, "Room01: ; Room02:", "WallShelfRoom02St13: BoxOpenSt13 KnifeObjSt13 BearObjSt13; TenkeySt13: " + StageScene.Tenkey(4) +
 				"; ItemKnifeSt13: ; ItemBearSt13: HeadCottonSt13 FoodCottonSt13 HeadSt13 PsiCardSt13; ClearItemSt13:");
 			int posts = Server.Posts.Count;
 			s.Tap("TapWallShelfRoom02St13").Tap("TapUpWallShelfRoom02St13");
 			Assert.Equal("入力装置", s.Read());
-			Dial(s, ("TapTenkey01Up", 1), ("TapTenkey02Up", 3), ("TapTnekey04Down", 2));
+			s.Taps("TapTenkey01Up", 1).Taps("TapTenkey02Up", 3).Taps("TapTnekey04Down", 2);
 			Assert.Equal("入力正解", s.Read());
 			s.Wait(1f);
 			Assert.Equal("UpWallShelfRoom02St13", s.Up.NowUpScreenName);
@@ -82,7 +68,7 @@ namespace Game.Tests
 		public void Stage14()
 		{
 			var s = Load<GameManager14>(14, "Room01: マッチSt14 スクリーンSt12", "BallObjsSt16: ; Room05BoxSt14: EggObjSt14; ItemEggSt14: EggHeadSt14+TweenPosition EggBottomSt14+TweenPosition Egg80St14 CardObjSt14;" +
-				"ShelfRoom05St14: MatchObjSt14; ItemMatchSt09: ; ScreenRoom04St14: ScreenChikaSt14; DrawerCloseRoom03St14: ; DrawerOpenRoom03St14: LampItemObjSt14; TenkeySt14: " + Tenkey(3) +
+				"ShelfRoom05St14: MatchObjSt14; ItemMatchSt09: ; ScreenRoom04St14: ScreenChikaSt14; DrawerCloseRoom03St14: ; DrawerOpenRoom03St14: LampItemObjSt14; TenkeySt14: " + StageScene.Tenkey(3) +
 				"; ItemLampSt14: ; DeskRoom03St14: EggUseObjSt14 LampObjSt14 FireObjSt14; ClearItemSt14:");
 			int posts = Server.Posts.Count;
 			Assert.Equal("UpBallObjsSt16", s.Up.NowUpScreenName);
@@ -110,7 +96,7 @@ namespace Game.Tests
 
 			s.Tap("TapShelfRoom03St14").Tap("TapUpShelfRoom03St14");
 			Assert.Equal("入力装置", s.Read());
-			Dial(s, ("TapTenkey01Up", 1), ("TapTnekey02Down", 4), ("TapTnekey03Down", 2));
+			s.Taps("TapTenkey01Up", 1).Taps("TapTnekey02Down", 4).Taps("TapTnekey03Down", 2);
 			Assert.Equal("入力正解", s.Read());
 			s.Wait(1f);
 			Assert.Equal("UpDrawerOpenRoom03St14", s.Up.NowUpScreenName);
@@ -144,7 +130,7 @@ namespace Game.Tests
 		public void Stage15()
 		{
 			var s = Load<GameManager15>(15, "Room01:", "Room01BoxSt15: EraserObjSt15; ItemEraserSt15: ; PaperRoom05St15: MemoFillSt15; MemoUpSt15: MemoUpFillSt15;" +
-				"ButtonSt15: ButtonCaseCoverSt15+TweenPosition+TweenScale BtnSt15; TenkeySt15: " + Tenkey(3) +
+				"ButtonSt15: ButtonCaseCoverSt15+TweenPosition+TweenScale BtnSt15; TenkeySt15: " + StageScene.Tenkey(3) +
 				"; HighShelfRoom02St15: ShelfDoorOpenRoom02St15 ShelfDoorCloseRoom02St15 PsiCardObjSt15; ItemCardKeySt15:");
 			int posts = Server.Posts.Count;
 			s.Tap("TapBoxRoom01St15").Tap("TapEraserItemSt15");
@@ -162,7 +148,7 @@ namespace Game.Tests
 			Assert.Equal("ロック", s.Read());
 			s.Tap("TapUpBtnRoom04St15");
 			Assert.Equal("入力装置", s.Read());
-			Dial(s, ("TapTnekey01Down", 4), ("TapTenkey02Up", 4), ("TapTenkey03Up", 5));
+			s.Taps("TapTnekey01Down", 4).Taps("TapTenkey02Up", 4).Taps("TapTenkey03Up", 5);
 			Assert.Equal("入力正解", s.Read());
 			s.Wait(3f);
 			Assert.Equal("UpButtonSt15", s.Up.NowUpScreenName);
@@ -223,7 +209,7 @@ namespace Game.Tests
 			Assert.Equal("机", s.Read());
 			s.Tap("TapUpDeskRoom06St16");
 			Assert.Equal("UpTenkeySt05", s.Up.NowUpScreenName);
-			Dial(s, ("TapTnekey01Down", 2), ("TapTenkey02Up", 3), ("TapTenkey03Up", 1));
+			s.Taps("TapTnekey01Down", 2).Taps("TapTenkey02Up", 3).Taps("TapTenkey03Up", 1);
 			Assert.Equal("入力正解", s.Read());
 			Assert.True(s.UpObject("Left09").activeSelf);
 			s.Wait(1f);

@@ -7,26 +7,12 @@ namespace Game.Tests
 {
 	public class Stage17To20Tests : GameTest
 	{
-		/// <summary>The dial tenkey's objects: the up/down buttons and the digits of each dial.</summary>
-		static string Dials(int n)
-		{
-			return string.Join(" ", Enumerable.Range(1, n).SelectMany(d => new[] { "Btn0" + d + "Up", "Btn0" + d + "Under" }
-				.Concat(Enumerable.Range(0, 10).Select(i => "Tenkey0" + d + "_0" + i))));
-		}
-
 		/// <summary>Starts the stage with the up-objects the scene holds hidden.</summary>
 		static StageScene Load<T>(int stage, string rooms, string upscreens, string hidden) where T : BaseGameManager
 		{
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<T>(stage, rooms, upscreens);
-			foreach (var name in hidden.Split(' ')) s.UpObject(name).SetActive(false);
-			return s;
-		}
-
-		/// <summary>Turns dial d of a dial tenkey up (or down) n times.</summary>
-		static void Dial(StageScene s, int d, int n, bool down = false)
-		{
-			for (int i = 0; i < n; i++) s.Tap(down ? "TapTnekey0" + d + "Down" : "TapTenkey0" + d + "Up", 0);
+			return s.Hide(hidden.Split(' '));
 		}
 
 		[Fact]
@@ -89,7 +75,7 @@ namespace Game.Tests
 		{
 			var s = Load<GameManager18>(18, "Room01:", "WallShelfRoom02St18: ; LightSt18: ThunderObjSt18 LightBlueSt18 LightYellowSt18;" +
 				"WallBoxRoom02St18: CaseScreenOnSt18 CaseScreenOffSt18; DrawerCloseRoom03St18: ; DrawerOpenRoom03St18: ; ClearItemSt18: ;" +
-				"TenkeySt18: " + Dials(3), "ThunderObjSt18 LightBlueSt18 LightYellowSt18 CaseScreenOffSt18");
+				"TenkeySt18: " + StageScene.Tenkey(3), "ThunderObjSt18 LightBlueSt18 LightYellowSt18 CaseScreenOffSt18");
 			int posts = Server.Posts.Count;
 
 			s.Tap("TapWallShelfRoom02St18").Tap("TapLightSt18");
@@ -120,9 +106,9 @@ namespace Game.Tests
 			Assert.Equal("キャビネットアップ", s.Read());
 			s.Tap("TapUpShelfTopRoom03St18");
 			Assert.Equal("入力装置", s.Read());
-			Dial(s, 1, 5);
-			Dial(s, 2, 1);
-			Dial(s, 3, 8, true);
+			s.Taps("TapTenkey01Up", 5, 0);
+			s.Taps("TapTenkey02Up", 1, 0);
+			s.Taps("TapTnekey03Down", 8, 0);
 			s.Wait(0.2f);
 			Assert.Equal("入力正解", s.Said);
 			Assert.True(s.UpObject("Tenkey03_02").activeSelf);
@@ -143,7 +129,7 @@ namespace Game.Tests
 			var s = Load<GameManager19>(19, "Room01: レモンSt19 ナイフSt19 試験管St19", "DeskRoom06St19: LemonObjSt19; DeskOpenRoom06St19: LemonOpenObjSt19;" +
 				"ItemLemonSt19: ; VentRoom06St19: KnifeObjSt19; ItemKnifeSt19: ; ItemLemonCutSt19: ; WallShelfRoom02St19: TestTubeObjSt19;" +
 				"ItemTestTubeSt19: TestTubePinkSt19+UI2DSprite+TweenAlpha TestTubeBlueSt19; Room01_PaperSt19: ; PaperUpSt19: PaperMemoHintSt19 PapeMemoHintUpSt19 PaperMemoSt19 PapeMemoUpSt19;" +
-				"DrawerCloseRoom03St19: ; DrawerOpenRoom03St19: ; ClearItemSt19: ; TenkeySt19: " + Dials(4), "TestTubeBlueSt19 PaperMemoSt19 PapeMemoUpSt19");
+				"DrawerCloseRoom03St19: ; DrawerOpenRoom03St19: ; ClearItemSt19: ; TenkeySt19: " + StageScene.Tenkey(4), "TestTubeBlueSt19 PaperMemoSt19 PapeMemoUpSt19");
 			s.UpObject("TestTubePinkSt19").GetComponent<TweenAlpha>().to = 0f;
 			int posts = Server.Posts.Count;
 
@@ -194,10 +180,10 @@ namespace Game.Tests
 
 			s.Tap("TapShelfRoom03St19").Tap("TapUpShelfTopSt19");
 			Assert.Equal("入力装置", s.Read());
-			Dial(s, 1, 5);
-			Dial(s, 2, 3, true);
-			Dial(s, 3, 3);
-			Dial(s, 4, 2);
+			s.Taps("TapTenkey01Up", 5, 0);
+			s.Taps("TapTnekey02Down", 3, 0);
+			s.Taps("TapTenkey03Up", 3, 0);
+			s.Taps("TapTenkey04Up", 2, 0);
 			s.Wait(0.2f);
 			Assert.Equal("入力正解", s.Said);
 			s.Wait(1f);
@@ -215,7 +201,7 @@ namespace Game.Tests
 		public void Stage20()
 		{
 			var s = Load<GameManager20>(20, "Room01:", "机: ; DeskOpenRoom06St20: UsbItemObjSt20; ItemUsbSt20: ; ScreenRoom04St20: ScreenChikaSt20;" +
-				"DeskRoom03St20: ; PcSt20: PcDisplaySt20; TenkeySt18: " + Dials(3), "PcDisplaySt20");
+				"DeskRoom03St20: ; PcSt20: PcDisplaySt20; TenkeySt18: " + StageScene.Tenkey(3), "PcDisplaySt20");
 			int posts = Server.Posts.Count;
 
 			s.Tap("TapDeskRoom06St20").Tap("TapUpDeskRoom06St20").Tap("TapItemUsbSt20");
@@ -244,9 +230,9 @@ namespace Game.Tests
 			Assert.True(s.UpObject("PcDisplaySt20").activeSelf);
 			s.Tap("TapPcText");
 			Assert.Equal("入力装置", s.Read());
-			Dial(s, 1, 5);
-			Dial(s, 2, 3);
-			Dial(s, 3, 1, true);
+			s.Taps("TapTenkey01Up", 5, 0);
+			s.Taps("TapTenkey02Up", 3, 0);
+			s.Taps("TapTnekey03Down", 1, 0);
 			s.Wait(0.5f);
 			Assert.True(s.UpObject("Tenkey03_09").activeSelf);
 			Assert.Equal("ステージクリア", s.Read());

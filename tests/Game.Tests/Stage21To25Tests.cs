@@ -16,7 +16,7 @@ namespace Game.Tests
 				"Room02BenchSt21: Part02ObjSt21; ItemParts02St21: ; ItemCanFrontSt21: ItemCanInPsiSt21;" +
 				"ShelfRoom08St21: ; ShelfOpenRoom08St21: Part01ObjSt21; ItemParts01St21: ; ItemParts03St21: ; ClearItemSt21: ;" +
 				"LockSt21: PinkLockSt21+TweenRotation GreenLockSt21+TweenRotation BlueLockSt21+TweenRotation PinkLockBaseSt21 GreenLockBaseSt21 BlueLockBaseSt21");
-			s.UpObject("ItemCanInPsiSt21").SetActive(false);
+			s.Hide("ItemCanInPsiSt21");
 			int posts = Server.Posts.Count;
 			s.Tap("TapBenchRoom02St21").Tap("TapPart01ItemSt21");
 			Assert.Equal("パーツ持ち手ゲット", s.Read());
@@ -67,7 +67,7 @@ namespace Game.Tests
 			var s = StageScene.Load<GameManager22>(22, "Room01:",
 				"VentRoom06St22: ; VentOpenRoom06St22: IceObjSt22 IceItemObjSt22; ItemIceSt22: ; WallShelfRoom02St22: HeatwaveOffSt22 HeatwaveOnSt22 IceUseObjSt22 CapsuleObjSt22;" +
 				"ItemCapsuleSt22: ; ItemMemoSt22: ; CardboardRoom07St22: CardObjSt22; ClearItemSt22: ; TenkeySt17: Btn01Off Btn02Off Btn03Off Btn04Off Btn05Off Btn06Off Btn07Off Btn08Off Btn09Off");
-			foreach (var hidden in new[] { "HeatwaveOnSt22", "IceUseObjSt22", "CapsuleObjSt22", "CardObjSt22" }) s.UpObject(hidden).SetActive(false);
+			s.Hide("HeatwaveOnSt22", "IceUseObjSt22", "CapsuleObjSt22", "CardObjSt22");
 			int posts = Server.Posts.Count;
 			s.Tap("TapDrawerRoom06St22").Tap("TapUpDrawerRoom06St22");
 			s.Power(1);
@@ -114,21 +114,14 @@ namespace Game.Tests
 			Assert.Empty(Engine.Errors);
 		}
 
-		/// <summary>A tenkey's objects: per wheel its Up/Under buttons and its ten digits.</summary>
-		static string Wheels(int count)
-		{
-			return string.Join(" ", Enumerable.Range(1, count).SelectMany(w => new[] { $"Btn{w:d2}Up", $"Btn{w:d2}Under" }
-				.Concat(Enumerable.Range(0, 10).Select(d => $"Tenkey{w:d2}_{d:d2}"))));
-		}
-
 		[Fact]
 		public void Stage23()
 		{
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<GameManager23>(23, "Room01:",
 				"HighShelfRoom02St23: UsbItemSt23; ItemUsbSt23: ; DeskRoom03St20: ; PcSt23: PcMemoSt23; PaperRoom05St23: ; Memo01St23: ;" +
-				"DrawerCloseRoom03St23: ; DrawerOpenRoom03St23: ; ClearItemSt23: ; TenkeySt23: " + Wheels(3));
-			s.UpObject("PcMemoSt23").SetActive(false);
+				"DrawerCloseRoom03St23: ; DrawerOpenRoom03St23: ; ClearItemSt23: ; TenkeySt23: " + StageScene.Tenkey(3));
+			s.Hide("PcMemoSt23");
 			int posts = Server.Posts.Count;
 			s.Tap("TapPaperRoom05St23").Tap("TapUpPaperSt23");
 			Assert.Equal("ヒント", s.Read());
@@ -177,8 +170,8 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<GameManager24>(24, "Room01: ; Room02: トランプSt24",
 				"Room02BenchSt24: TrumpObjSt24; ItemTrumpSt24: TrumpPsiSt24; ShelfRoom05St24: ; DeskRoom06St24: ; DeskOpenRoom06St24: ; ClearItemSt24: ;" +
-				"TenkeySt24: " + Wheels(5));
-			s.UpObject("TrumpPsiSt24").SetActive(false);
+				"TenkeySt24: " + StageScene.Tenkey(5));
+			s.Hide("TrumpPsiSt24");
 			int posts = Server.Posts.Count;
 			s.Tap("TapBenchRoom02St24").Tap("TapItemTrumpSt24");
 			Assert.Equal("トランプゲット", s.Read());
@@ -223,7 +216,7 @@ namespace Game.Tests
 				Room($"Room{r:d2}真っ暗").SetActive(false);
 				Room($"懐中電灯光Room{r:d2}St25").SetActive(false);
 			}
-			s.UpObject("BoardKeyPsiSt25").SetActive(false);
+			s.Hide("BoardKeyPsiSt25");
 			s.Tap("TapPaperRoom01St25").Tap("TapUpPaperRoom01St25");
 			Assert.Equal("メモアップ", s.Read());
 			s.Power(2);

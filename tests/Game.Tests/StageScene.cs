@@ -313,7 +313,28 @@ namespace Game.Tests
 			Wait(0.2f);
 		}
 
+		/// <summary>Taps a handler the given number of times, as on a dial.</summary>
+		public StageScene Taps(string handler, int count, float wait = 0.1f)
+		{
+			for (int i = 0; i < count; i++) Tap(handler, wait);
+			return this;
+		}
+
 		public GameObject UpObject(string name) { return UpScreenGroup.GetUpObject(name); }
+
+		/// <summary>Hides up-objects the scene holds hidden until the stage shows them.</summary>
+		public StageScene Hide(params string[] upobjects)
+		{
+			foreach (var name in upobjects) UpObject(name).SetActive(false);
+			return this;
+		}
+
+		/// <summary>A dial tenkey's objects: per dial its Btn0NUp/Btn0NUnder buttons and its digits Tenkey0N_00..09.</summary>
+		public static string Tenkey(int dials)
+		{
+			return string.Join(" ", Enumerable.Range(1, dials).SelectMany(i => new[] { "Btn0" + i + "Up", "Btn0" + i + "Under" }
+				.Concat(Enumerable.Range(0, 10).Select(d => "Tenkey0" + i + "_0" + d))));
+		}
 
 		/// <summary>Closes the open up-screen with its close button, and runs until the stage's clear screen shows when asked.</summary>
 		public void CloseUp()
