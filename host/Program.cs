@@ -1,7 +1,7 @@
 // The start: plays the Unity player's part. It starts the game's server stand-in and points the
 // HTTP proxy at it, loads the first scene (Title), runs frames until the title has faded in and
 // prints what happened. With "start" or "continue" it then presses that title button and runs
-// until the next scene is active.
+// until the next scene is active. The save data is kept on quitting, as the player does.
 using System;
 using System.Linq;
 using System.Net.Http;
@@ -39,7 +39,11 @@ namespace Host
 					Console.WriteLine("Banner shown: " + web.name + " " + web.Url);
 				Console.WriteLine("Push: launch tracked=" + GrowthPush.TrackedEvents.Contains("Launch"));
 
-				if (args.Length == 0) return 0;
+				if (args.Length == 0)
+				{
+					PlayerPrefs.Save();
+					return 0;
+				}
 				var title = UnityEngine.Object.FindObjectOfType<TitleManager>();
 				if (args[0] == "start") title.OnStart();
 				else if (args[0] == "continue") title.OnSelect();
@@ -50,6 +54,7 @@ namespace Host
 				}
 				if (!Engine.RunUntil(() => SceneManager.GetActiveScene().name != "Title", 10f)) return 1;
 				Console.WriteLine("Active scene: " + SceneManager.GetActiveScene().name);
+				PlayerPrefs.Save();
 				return 0;
 			}
 		}
