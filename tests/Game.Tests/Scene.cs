@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 namespace Game.Tests
@@ -23,20 +22,13 @@ namespace Game.Tests
 		/// <summary>Sets a serialized field, as the inspector does.</summary>
 		public static T Set<T>(this T target, string field, object value)
 		{
-			FieldInfo f = null;
-			for (var t = target.GetType(); f == null && t != null; t = t.BaseType)
-				f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			f.SetValue(target, value);
-			return target;
+			return Host.TitleScene.Set(target, field, value);
 		}
 
 		/// <summary>Reads a field the way a test looks at the screen.</summary>
 		public static object Get(this object target, string field)
 		{
-			FieldInfo f = null;
-			for (var t = target.GetType(); f == null && t != null; t = t.BaseType)
-				f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			return f.GetValue(target);
+			return Host.TitleScene.Field(target, field).GetValue(target);
 		}
 
 		/// <summary>The persistent ad manager with the shipped ad settings.</summary>
