@@ -25,6 +25,7 @@ public class TitleManager : MonoBehaviour
     /// </summary>
     private IEnumerator Start()
     {
+        PririVan.DataTransmission.SetHash();
         var ispackage = this.actpackage.EnableDisplay();
 
         CameraFade.SetCameraActive(true);

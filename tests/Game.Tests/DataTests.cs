@@ -46,18 +46,23 @@ namespace Game.Tests
 		[Fact]
 		public void ClearLogIsPostedWithTheDeviceHash()
 		{
-			DataTransmission.SetHash();
-			var host = Scene.Add<LoadXml>("host");
+			var title = TitleTests.StartTitle();
+			string hash = PlayerPrefs.GetString("hash");
 			int before = Server.Posts.Count;
 
-			host.StartCoroutine(DataTransmission.LogToServer(false, new PostData("clearstage", 3)));
+			title.StartCoroutine(DataTransmission.LogToServer(false, new PostData("clearstage", 3)));
 			Engine.Step();
 
 			var post = Server.Posts.Skip(before).Single();
 			Assert.Equal("/psi/clear_update.php", post.path);
-			Assert.Equal(PlayerPrefs.GetString("hash"), post.fields["hash"]);
+			Assert.Matches("^[0-9]{16}$", hash);
+			Assert.Equal(hash, post.fields["hash"]);
 			Assert.Equal("android", post.fields["os"]);
 			Assert.Equal("3", post.fields["clearstage"]);
+
+			Engine.Reset();
+			TitleTests.StartTitle();
+			Assert.Equal(hash, PlayerPrefs.GetString("hash"));
 		}
 
 		[Fact]

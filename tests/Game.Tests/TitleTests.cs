@@ -9,7 +9,8 @@ namespace Game.Tests
 {
 	public class TitleTests : GameTest
 	{
-		TitleManager StartTitle()
+		/// <summary>Loads the title as the player starts the game and runs until it has faded in.</summary>
+		internal static TitleManager StartTitle()
 		{
 			Engine.BuildScenes.Clear();
 			Engine.BuildScenes.AddRange(TitleScene.BuildOrder());
