@@ -54,6 +54,7 @@ public class ActAdConfirmation : MonoBehaviour
         CoroutineCommon.CallWaitForSeconds(audio.clipLength, () =>
         {
             UnityAdsUtility.UnityAdsShow();
+            this.IsActive = false;
         });
     }
 
