@@ -69,7 +69,7 @@ public class GameManager25 : BaseGameManager
         barrierobj = UpScreenGroup.GetUpObject("BarrierSt25");
         backbarrier = StageGroup.GetStageObject("バリアSt25");
         shelfblack = UpScreenGroup.GetUpObject("BlackSt25");
-        shelflight = UpScreenGroup.GetUpObject("BlackSt25");
+        shelflight = UpScreenGroup.GetUpObject("ShelfLightSt25");
         keyexitobj = UpScreenGroup.GetUpObject("ExitKeyObjSt25");
         lightshineobj = UpScreenGroup.GetUpObject("BlackSt25");
         shineupobj = UpScreenGroup.GetUpObject("VentShineSt25");

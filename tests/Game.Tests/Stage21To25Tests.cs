@@ -209,7 +209,7 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<GameManager25>(25, string.Join("; ", Enumerable.Range(1, 8).Select(r => $"Room{r:d2}: Room{r:d2}真っ暗 懐中電灯光Room{r:d2}St25" + (r == 1 ? " バリアSt25" : r == 6 ? " 光St25" : ""))),
 				"Room01_PaperSt25: ; PaperMemoSt25: BoardKeyPsiSt25 BoardKeySt25; ItemBoardKeySt25: ; BoardSt25: BoardCoverSt25 BoardOnSt25 BoardOffSt25 BarrierSt25;" +
-				"VentRoom06St25: VentShineSt25; VentOpenRoom06St25: LightObjSt25; ItemLightSt25: ; WallShelfRoom02St25: BlackSt25 ExitKeyObjSt25; ItemExitKeySt25: ");
+				"VentRoom06St25: VentShineSt25; VentOpenRoom06St25: LightObjSt25; ItemLightSt25: ; WallShelfRoom02St25: BlackSt25 ShelfLightSt25 ExitKeyObjSt25; ItemExitKeySt25: ");
 			GameObject Room(string name) => StageGroup.GetStageObject(name);
 			foreach (var r in Enumerable.Range(1, 8))
 			{
@@ -217,6 +217,7 @@ namespace Game.Tests
 				Room($"懐中電灯光Room{r:d2}St25").SetActive(false);
 			}
 			s.Hide("BoardKeyPsiSt25");
+			s.Hide("ShelfLightSt25");
 			s.Tap("TapPaperRoom01St25").Tap("TapUpPaperRoom01St25");
 			Assert.Equal("メモアップ", s.Read());
 			s.Power(2);
@@ -259,6 +260,7 @@ namespace Game.Tests
 			s.Select("st25_item_light");
 			s.Tap("TapUpWallShelfRoom02St25");
 			Assert.DoesNotContain(s.Boxes, b => b.IsItem);
+			Assert.True(!s.UpObject("BlackSt25").activeSelf && s.UpObject("ShelfLightSt25").activeSelf);
 			s.Tap("TapExitKey");
 			Assert.Equal("出口鍵ゲット", s.Read());
 			s.Select("st25_item_exit");
