@@ -59,10 +59,14 @@ public class CameraFade : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ビルド番号を指定して遷移
+	/// ビルド番号を指定して遷移（今のシーンなら読み込まずにフェードのみ）
 	/// </summary>
 	public static Coroutine Trans(float time, int sceneindex)
 	{
+		if (SceneManager.GetActiveScene().buildIndex == sceneindex)
+		{
+			return Runner.StartCoroutine(Runner.ITrans(time, () => IsFadeLock = false));
+		}
 		return Runner.StartCoroutine(Runner.ITrans(time, () => SceneManager.LoadScene(sceneindex)));
 	}
 

@@ -18,6 +18,9 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return record?.name; } }
 
+		/// <summary>The scene's place in Engine.BuildScenes, -1 when it is not there.</summary>
+		public int buildIndex { get { return Engine.BuildScenes.IndexOf(record?.name); } }
+
 		public GameObject[] GetRootGameObjects()
 		{
 			var r = record;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -32,7 +33,14 @@ namespace Game.Tests
 		[Fact]
 		public void TitleFadesInWithBothBanners()
 		{
+			var loads = new List<string>();
+			Engine.Log = line => { if (line.StartsWith("Scene loaded")) loads.Add(line); };
+			int launches = GrowthPush.TrackedEvents.Count;
 			StartTitle();
+			Engine.Log = null;
+
+			Assert.Equal(new[] { "Scene loaded: Title" }, loads);
+			Assert.Equal("Launch", GrowthPush.TrackedEvents.Skip(launches).Single());
 
 			Assert.True(Shown("上段バナー"));
 			Assert.True(Shown("下段バナー"));
