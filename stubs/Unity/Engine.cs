@@ -405,7 +405,7 @@ namespace UnityEngine.StandIn
 					more = top.MoveNext();
 					failed = false;
 				});
-				if (failed) c.stack.Clear();
+				if (failed) break;
 				if (c.done) return;
 				if (!more)
 				{
