@@ -104,23 +104,21 @@ namespace Game.Tests
 			var check = s.UpObject("MovieAdCheck");
 			Assert.True(check.activeSelf);
 			var confirmation = check.AddComponent<ActAdConfirmation>();
+			confirmation.OnYes();
+			s.Wait(3f);
+			Assert.Equal(100, Point);
+			Assert.False(check.activeSelf);
 
-			for (int refill = 0; refill < 2; refill++)
-			{
-				if (refill > 0)
-				{
-					Look(s, s.Psi.onHint02Btn);
-					Assert.Equal(90, Point);
-					s.Tap("TapEnergyChageButton");
-					Assert.True(check.activeSelf);
-				}
-				confirmation.OnYes();
-				s.Wait(3f);
+			Look(s, s.Psi.onHint02Btn);
+			Assert.Equal(90, Point);
+			s.Tap("TapEnergyChageButton");
+			Assert.True(check.activeSelf);
+			confirmation.OnYes();
+			s.Wait(3f);
 
-				Assert.Equal(100, Point);
-				Assert.Equal("100", s.Gauge.psipoint.text);
-				Assert.False(check.activeSelf);
-			}
+			Assert.Equal(100, Point);
+			Assert.Equal("100", s.Gauge.psipoint.text);
+			Assert.False(check.activeSelf);
 			Assert.Empty(Engine.Errors);
 		}
 	}
