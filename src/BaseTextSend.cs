@@ -59,6 +59,7 @@ public class BaseTextSend
         }
 
         this.cache_text = textdata;
+        this.IsSendStop = false;
 
         if (!this.textwindow.activeSelf)
         {

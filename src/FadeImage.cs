@@ -28,6 +28,7 @@ public class FadeImage : Graphic, IFade
 	public void UpdateMaskCutout(float range)
 	{
 		enabled = true;
+		Range = range;
 		// For example, range 0.25 is written to the shader as 0.75.
 		material.SetFloat("_Range", 1f - range);
 		var mask = GetComponent<Mask>();

@@ -100,7 +100,7 @@ public class InputEventTrigger : MonoBehaviour
                 var col_obj = hit.collider.gameObject;
                 var col_layer = 1 << col_obj.layer;
 
-                if (col_layer == taplayers.value)
+                if ((col_layer & taplayers.value) != 0)
                 {
                     if (touch.phase == TouchPhase.Began)
                     {

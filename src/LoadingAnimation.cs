@@ -16,7 +16,7 @@ public class LoadingAnimation : Singleton<LoadingAnimation> {
             {
                 if (objs[i].GetInstanceID() != Singleton<LoadingAnimation>.Instance.GetInstanceID())
                 {
-                    Destroy(objs[i]);
+                    Destroy(objs[i].gameObject);
                 }
             }
         }
@@ -39,12 +39,12 @@ public class LoadingAnimation : Singleton<LoadingAnimation> {
     IEnumerator IAnimaStart(float fadein)
     {
         // 開始時間
-        float starttime = Time.timeSinceLevelLoad;
+        float starttime = Time.time;
         // 経過時間からの差分を求める
-        float diff = Time.timeSinceLevelLoad - starttime;
+        float diff = Time.time - starttime;
         while (diff <= fadein)
         {
-            diff = Time.timeSinceLevelLoad - starttime;
+            diff = Time.time - starttime;
             objs[0].alpha = Mathf.Lerp(0, 1, diff / fadein);
             objs[1].alpha = Mathf.Lerp(0, 1, diff / fadein);
             yield return null;
@@ -66,12 +66,12 @@ public class LoadingAnimation : Singleton<LoadingAnimation> {
     IEnumerator IAnimaStop(float fadeout)
     {
         // 開始時間
-        float starttime = Time.timeSinceLevelLoad;
+        float starttime = Time.time;
         // 経過時間からの差分を求める
-        float diff = Time.timeSinceLevelLoad - starttime;
+        float diff = Time.time - starttime;
         while (diff <= fadeout)
         {
-            diff = Time.timeSinceLevelLoad - starttime;
+            diff = Time.time - starttime;
 
             objs[0].alpha = Mathf.Lerp(1, 0, diff / fadeout);
             objs[1].alpha = Mathf.Lerp(1, 0, diff / fadeout);

@@ -184,7 +184,7 @@ public class Menu : MonoBehaviour
     {
         MenuClose(true);
 
-        if(UpScreenGroup.Instance.IsUp || TextWindow.Instance.IsActive)
+        if((UpScreenGroup.Instance != null && UpScreenGroup.Instance.IsUp) || (TextWindow.Instance != null && TextWindow.Instance.IsActive))
         {
             UIManager.Instance.GetToolBar.IsToolBarActive(ToolBar.Type.Top);
         }

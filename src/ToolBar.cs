@@ -468,8 +468,8 @@ public class ToolBar : MonoBehaviour
             if (EventGroupID > MaxEventGroupNum)
             {
                 EventGroupID = MinEventGroupNum;
-                rocationName.text = (EventGroupID + 1).ToString();
             }
+            rocationName.text = (EventGroupID + 1).ToString();
         }
 
         BottomButtonActive();
@@ -497,8 +497,8 @@ public class ToolBar : MonoBehaviour
             if (EventGroupID < MinEventGroupNum)
             {
                 EventGroupID = MaxEventGroupNum;
-                rocationName.text = (EventGroupID + 1).ToString();
             }
+            rocationName.text = (EventGroupID + 1).ToString();
         }
         BottomButtonActive();
     }

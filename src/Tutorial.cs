@@ -39,6 +39,7 @@ public class Tutorial : MonoBehaviour
     public void OnPrev()
     {
         AudioController.Play("back");
+        StopCoroutine("ICloseActive");
         close_button.SetActive(false);
         for (var cnt = 0; cnt < pagelist.Count; cnt++)
         {
@@ -86,7 +87,7 @@ public class Tutorial : MonoBehaviour
                 pagelist[2].SetActive(true);
                 prev_button.SetActive(true);
                 next_button.SetActive(false);
-                StartCoroutine(ICloseActive());
+                StartCoroutine("ICloseActive");
                 break;
         }
     }

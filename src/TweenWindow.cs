@@ -41,8 +41,8 @@ public class TweenWindow : MonoBehaviour
 		AudioController.Stop("窓開ける");
 		AudioController.Stop("窓しめる");
 
-		if( state == State.Close ) AudioController.Play("窓しめる");
-		if( state == State.Open ) AudioController.Play("窓開ける");
+		if( IsClose ) AudioController.Play("窓しめる");
+		if( !IsClose ) AudioController.Play("窓開ける");
 
 		if( state == State.Close ) tweenpos.Play(!IsClose);
 		else if( state == State.Open ) tweenpos.Play(IsClose);

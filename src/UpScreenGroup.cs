@@ -394,7 +394,7 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
 
    void AddAcitveObj(GameObject obj, bool issound)
    {
-      if(!AudioController.IsPlaying("drawer") || !AudioController.IsPlaying("shelf"))
+      if(!AudioController.IsPlaying("drawer") && !AudioController.IsPlaying("shelf"))
       {
          if(issound){ AudioController.Play("ok"); }
       }
@@ -439,7 +439,7 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
          upobj[i].SetActive(upobj[i].name == _name);
       }
 
-      if(upobj_name != "UpEscapeIcon"){ upobj.RemoveAll(item=>item.activeSelf == false); }
+      if(_name != "UpEscapeIcon"){ upobj.RemoveAll(item=>item.activeSelf == false); }
 
    }
 

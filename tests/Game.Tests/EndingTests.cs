@@ -42,6 +42,8 @@ namespace Game.Tests
 			};
 			Engine.LoadScene("Stage25");
 			Engine.Step();
+			FadeManager.SetActive(false);
+			Assert.False(FadeManager.Instance.NGUISprite.gameObject.activeSelf);
 
 			Singleton<FadeManager>.Instance.LoadLevel("Ending", 1f, 1f);
 

@@ -237,5 +237,44 @@ namespace Game.Tests
 			Assert.Equal(1, arrived);
 			Assert.False(liner.enabled);
 		}
+
+		[Fact]
+		public void TextIsTypedOutAgainAfterASkip()
+		{
+			var label = Scene.Add<UILabel>("Text");
+			var send = new BaseTextSend().Set("textwindow", Scene.Object("Window")).Set("text_label", label);
+			var host = Scene.Add<Target>("Host");
+
+			host.StartCoroutine(send.SetText("ab", true, null, 0f, 0f));
+			Engine.Run(0.5f);
+			send.SetTextButton(null);
+			Assert.Equal("ab", label.text);
+			send.TextLabel = string.Empty;
+			host.StartCoroutine(send.SetText("cd", true, null, 0f, 0f, 0.05f, true));
+			Engine.Run(0.5f);
+
+			Assert.Equal("cd", label.text);
+		}
+
+		[Fact]
+		public void LoadingOverlayFadesInOnTimeAcrossASceneLoad()
+		{
+			LoadingAnimation loading = null;
+			List<AnimatedAlpha> fades = null;
+			Load(() =>
+			{
+				loading = Scene.Add<LoadingAnimation>("Loading");
+				fades = Enumerable.Range(0, 2).Select(i => Scene.Add<AnimatedAlpha>("Fade" + i, loading.gameObject)).ToList();
+				loading.Set("objs", fades);
+			});
+
+			loading.AnimaStart(1f);
+			Engine.Run(0.5f);
+			Engine.SceneBuilder = null;
+			Engine.LoadScene("Stage02");
+			Engine.Run(0.6f);
+
+			Assert.Equal(new[] { 1f, 1f }, fades.Select(f => f.alpha));
+		}
 	}
 }

@@ -49,6 +49,13 @@ namespace Game.Tests
 
 			Assert.True(rooms[0].gameObject.activeSelf);
 			Assert.False(s.ToolBar.GetBottom.IsRightArrowActive);
+
+			var number = (UILabel)s.ToolBar.Get("rocationName");
+			s.ToolBar.Set("behaviortype", ToolBar.BehaviorType.Loop);
+			s.ToolBar.OnArrow(s.ToolBar.GetBottom.LeftTransform);
+			Assert.Equal("2", number.text);
+			s.ToolBar.OnArrow(s.ToolBar.GetBottom.RightTransform);
+			Assert.Equal("1", number.text);
 		}
 
 		[Fact]
@@ -72,6 +79,16 @@ namespace Game.Tests
 			Assert.True(s.ToolBar.GetBottom.IsActive);
 			Assert.False(Shown("レクタングル"));
 			Assert.True(UnityEngine.Object.FindObjectOfType<ZucksAdInterstitial>().Shown);
+
+			UnityEngine.Object.Destroy(s.Up.gameObject);
+			UnityEngine.Object.Destroy(s.Text.gameObject);
+			s.Wait();
+			s.UI.OnMenu();
+			s.Wait();
+			s.UI.OnMenuClose();
+			s.Wait();
+			Assert.True(s.ToolBar.GetTop.IsActive && s.ToolBar.GetBottom.IsActive);
+			Assert.Empty(Engine.Errors);
 		}
 
 		[Fact]
