@@ -57,14 +57,14 @@ public class BannerAnchor : MonoBehaviour
 
     void UpdatePosition()
     {
-        if ( this.point == Point.TopCenter )
+        if ( this.type == Type.Sprite2D )
         {
             if( this.main_camera == null )
             {
                 return;
             }
         }
-        else if( this.type == Type.NGUI )
+        else
         {
             if (this.main_camera == null)
             {

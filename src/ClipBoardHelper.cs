@@ -77,7 +77,8 @@ public class ClipBoardHelper
 		
 		using (var playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (var activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity"))
+			// Not disposed here: the runnable below uses it later, on the UI thread.
+			var activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 			{
 			
 				try {

@@ -44,6 +44,7 @@ public class ScreenShot
 		yield return new WaitForEndOfFrame ();
 
 		byte[] bytes = shot.EncodeToPNG ();
+		Object.Destroy (shot);
 		using (System.IO.FileStream file = new System.IO.FileStream (FilePath, System.IO.FileMode.Create)) {
 			try {
 				BinaryWriter binaryWriter = new BinaryWriter (file);
@@ -73,7 +74,7 @@ public class ScreenShot
 
                 try
                 {
-                    File.WriteAllBytes(FilePath, www.bytes);
+                    if (string.IsNullOrEmpty(www.error)) File.WriteAllBytes(FilePath, www.bytes);
 
                     Debug.Log("DLShareImgPath---->" + FilePath);
                 }

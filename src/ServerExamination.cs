@@ -111,6 +111,6 @@ public class ServerExamination : MonoBehaviour {
     private void RequestWWWFaild()
     {
         IsDone = false;
-        BaseURL = PublicMethod.StringBuild("http://backup-server.example/psi/", "psi", "/"); 
+        BaseURL = PublicMethod.StringBuild("http://backup-server.example/", "psi", "/"); 
     }
 }

@@ -61,7 +61,7 @@ namespace EscapeSystem
 			var split_lines = dldata.Split(splittags.ToArray(),System.StringSplitOptions.None);
 			for( int i = 0 ; i < split_lines.Length ; i ++ )
 			{
-				if(split_lines[i][0] == '/' && split_lines[i][1] == '/') continue;
+				if(split_lines[i].StartsWith("//")) continue;
 				var key = string.Format("hint_{0}",stageid.ToString("d2"));
 				var value = "None";
 				var split_values = split_lines[i].Split('＝');

@@ -117,7 +117,7 @@ namespace PririVan
       adddata.Append(url);
       adddata.Append(string.Format("?hash={0}", PlayerPrefs.GetString("hash", "000000000000")));
 
-      if (!ostype)
+      if (ostype)
       {
         adddata.Append(string.Format("&os={0}", 1));
       }
@@ -269,7 +269,7 @@ namespace PririVan
       {
         yield return www;
 
-        if (www.isDone)
+        if (string.IsNullOrEmpty(www.error))
         {
           Debug.Log("成功 : " + www.text);
         }
@@ -288,7 +288,7 @@ namespace PririVan
       {
         yield return www;
 
-        if (www.isDone)
+        if (string.IsNullOrEmpty(www.error))
         {
           Debug.Log("成功 : " + www.text);
         }

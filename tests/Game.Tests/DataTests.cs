@@ -59,6 +59,9 @@ namespace Game.Tests
 			Assert.Equal(hash, post.fields["hash"]);
 			Assert.Equal("android", post.fields["os"]);
 			Assert.Equal("3", post.fields["clearstage"]);
+			title.StartCoroutine(DataTransmission.IGetRequest(ServerExamination.BaseURL + "clear_update.php", false));
+			Engine.Step();
+			Assert.EndsWith("/psi/clear_update.php?hash=" + hash + "&os=android", Server.Requests.Last());
 
 			Engine.Reset();
 			TitleTests.StartTitle();
