@@ -114,7 +114,7 @@ public class Flag<T> where T : IConvertible
 
 		Array TempEnumValue = Enum.GetValues(temp.GetType());
 
-		for (int i = 0; i < arg_tempflag.Length - 1; ++i)
+		for (int i = 0; i < arg_tempflag.Length; ++i)
 		{
 			arg_tempflag[i] = this.GetFlag((T)TempEnumValue.GetValue(i));
 		}

@@ -7,7 +7,7 @@ public static class MyExtention
 {
     public static bool ListIntEqual(this List<int> _this, List<int> compar)
     {
-        bool result = true;
+        bool result = _this.Count == compar.Count;
         for(int i = 0; i < _this.Count && i < compar.Count; i++)
         {
             result &= (_this[i] == compar[i]);
@@ -16,7 +16,7 @@ public static class MyExtention
     }
     public static bool ListStringEqual(this List<string> _this, List<string> compar)
     {
-        bool result = true;
+        bool result = _this.Count == compar.Count;
         for (int i = 0; i < _this.Count && i < compar.Count; i++)
         {
             result &= (_this[i] == compar[i]);
@@ -25,7 +25,7 @@ public static class MyExtention
     }
     public static bool ListEqual<T>(this List<T> _this, List<T> compar)where T : UnityEngine.Object
     {
-        bool result = _this.Count > 0 ? true : false;
+        bool result = _this.Count > 0 && _this.Count == compar.Count ? true : false;
         for (int i = 0; i < _this.Count && i < compar.Count; i++)
         {
             result &= (_this[i] == compar[i]);
@@ -39,7 +39,7 @@ public static class MyExtention
     {
         string text = XMLReplace(_this.SelectNodes(tag)[0].InnerText);
         decimal value = new decimal(0);
-        decimal.TryParse(text, out value);
+        decimal.TryParse(text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out value);
         XMLParamDebug(tag, text);
         return value;
     }
@@ -49,7 +49,7 @@ public static class MyExtention
     {
         string text = XMLReplace(_this.SelectNodes(tag)[0].InnerText);
         float value = 0;
-        float.TryParse(text, out value);
+        float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
         XMLParamDebug(tag, text);
         return value;
     }
@@ -189,12 +189,12 @@ public static class MyExtention
         return false;
     }
 
-    public static void SetX(this Vector3 _this, float x)
+    public static void SetX(this ref Vector3 _this, float x)
     {
         _this = new Vector3(x, _this.y, _this.z);
     }
 
-    public static void SetY(this Vector3 _this, float y)
+    public static void SetY(this ref Vector3 _this, float y)
     {
         _this = new Vector3(_this.x, y, _this.z);
     }
@@ -365,13 +365,13 @@ public static class MyExtention
     }
 
     // カラー
-    public static void SetColor(this Color _this, Color arg_color)
+    public static void SetColor(this ref Color _this, Color arg_color)
     {
         _this = arg_color;
     }
 
     // Alphaだけ変更
-    public static void SetColor(this Color _this, float arg_alpha)
+    public static void SetColor(this ref Color _this, float arg_alpha)
     {
         _this = new Color(_this.r, _this.g, _this.b, arg_alpha);
     }
@@ -680,7 +680,7 @@ public static class MyExtention
     {
         decimal Hours = Math.Floor(_this / 3600);
         decimal Minute = Math.Floor((_this - (Hours * 3600)) / 60);
-        decimal Seconds = _this % 60;
+        decimal Seconds = Math.Floor(_this % 60);
         string time = string.Format("{0:00}:{1:00}:{2:00}", Hours, Minute, Seconds);
         return time;
     }
@@ -697,7 +697,7 @@ public static class MyExtention
     {
         double Hours = Math.Floor(_this / 3600);
         double Minute = Math.Floor((_this - (Hours * 3600)) / 60);
-        double Seconds = _this % 60;
+        double Seconds = Math.Floor(_this % 60);
         string time = string.Format("{0:00}:{1:00}:{2:00}", Hours, Minute, Seconds);
         return time;
     }
@@ -716,7 +716,7 @@ public static class MyExtention
     public static List<T> GetAllChildren<T>(this Transform _this, bool includeInactive = true) where T : Component
     {
         var list = _this.GetComponentsInChildren<T>(includeInactive).OrderBy(t => t.name).ToList<T>();
-        list.RemoveAll(t => t == _this);
+        list.RemoveAll(t => t.transform == _this);
         return list;
     }
 
@@ -725,7 +725,7 @@ public static class MyExtention
     {
         List<T> list = _this.GetComponentsInChildren<T>(includeInactive).OrderBy(t => t.name).ToList<T>();
 
-        list.RemoveAll(t => t == _this);
+        list.RemoveAll(t => t.transform == _this);
         if (_name != string.Empty) list.RemoveAll(t => !t.name.Contains(_name));
 
         return list;

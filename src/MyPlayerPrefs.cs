@@ -24,7 +24,7 @@ public static class MyPlayerPrefs
             string[] result = keysInfo.Split (',');
             foreach (string x in result) {
                 string endStr = x.Substring (x.Length - 2);
-                string key = x.Substring (0, x.Length - 2);
+                string key = Uri.UnescapeDataString (x.Substring (0, x.Length - 2));
 
                 if (endStr == Integer) {
                     var value = PlayerPrefs.GetString (key, "0");
@@ -213,7 +213,7 @@ public static class MyPlayerPrefs
     public static Type GetValue<Type> (string arg_key, Type arg_default_value)
     { 
         if (playerPrefsHashtable.ContainsKey (arg_key)) {
-            return (Type)playerPrefsHashtable [arg_key];
+            return playerPrefsHashtable [arg_key] is Type value ? value : (Type)System.Convert.ChangeType (playerPrefsHashtable [arg_key], typeof(Type));
         } else {
             playerPrefsHashtable.Add (arg_key, arg_default_value);
             hashTableChanged = true;
@@ -224,7 +224,7 @@ public static class MyPlayerPrefs
     public static Type GetValue<Type> (string arg_key)
     { 
         if (playerPrefsHashtable.ContainsKey (arg_key)) {
-            return (Type)playerPrefsHashtable [arg_key];
+            return playerPrefsHashtable [arg_key] is Type value ? value : (Type)System.Convert.ChangeType (playerPrefsHashtable [arg_key], typeof(Type));
         } else {
             return (Type)default(Type);
         }
@@ -234,6 +234,7 @@ public static class MyPlayerPrefs
     {
         playerPrefsHashtable.Remove (key);
         PlayerPrefs.DeleteKey (key);
+        hashTableChanged = true;
     }
 
     public static void DeleteAll ()
@@ -251,7 +252,7 @@ public static class MyPlayerPrefs
             foreach (var key in playerPrefsHashtable.Keys) {
                 string endStr = string.Empty;
 
-                var val = playerPrefsHashtable [key];
+                var val = playerPrefsHashtable [key] ?? string.Empty;
                 if (val.GetType () == typeof(int)) {
                     PlayerPrefs.SetString (key.ToString (), val.ToString ());
                     endStr = Integer;
@@ -265,10 +266,11 @@ public static class MyPlayerPrefs
                     PlayerPrefs.SetString (key.ToString (), val.ToString ());
                     endStr = String;
                 }
+                string keyName = key.ToString ().Replace ("%", "%25").Replace (",", "%2C");
                 if (keyNameStr == string.Empty)
-                    keyNameStr += key + endStr;
+                    keyNameStr += keyName + endStr;
                 else
-                    keyNameStr += "," + key + endStr;
+                    keyNameStr += "," + keyName + endStr;
             }
             PlayerPrefs.SetString ("KeysInfo", keyNameStr);
         }

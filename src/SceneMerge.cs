@@ -70,7 +70,7 @@ public class SceneMerge : Singleton<SceneMerge> {
 		// 現在のシーン取得
 		var activeStageScene = SceneMerge.GetActiveSceneName().Replace(
 			"Stage", string.Empty);
-		int.TryParse(activeStageScene, out result);
+		if (!int.TryParse(activeStageScene, out result)) result = -1;
 
 		return result;
 	}
@@ -196,7 +196,7 @@ public class SceneMerge : Singleton<SceneMerge> {
 		{
 			// 既存シーンをすべて破棄
 			var scenecount = SceneManager.sceneCount;
-			for (int i = 0; i < scenecount; i++) {
+			for (int i = scenecount - 1; i >= 0; i--) {
 				var editscene = SceneManager.GetSceneAt(i);
 				loadscenes.ForEach(loadscene => {
 					if(editscene.name == loadscene)
@@ -221,7 +221,7 @@ public class SceneMerge : Singleton<SceneMerge> {
 			// 重複登録を防ぐ
 			if(scenes.ContainsValue(scene) == false)
 			{
-				scenes.Add(scene.name, scene);
+				scenes[scene.name] = scene;
 				yield return null;
 			}
 		}

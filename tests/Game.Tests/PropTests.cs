@@ -239,6 +239,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ScenesMergeAgainWhenTheyAreAlreadyLoaded()
+		{
+			SceneMerge merge = null;
+			Load(() => merge = Scene.Add<SceneMerge>("SceneMerge"));
+			merge.loadscenes.AddRange(new[] { "Title", "Loading" });
+			Engine.SceneBuilder = null;
+
+			SceneMerge.LoadScenes();
+			Engine.Run(0.5f);
+			SceneMerge.LoadScenes();
+			Engine.Run(0.5f);
+
+			Assert.Equal(3, UnityEngine.SceneManagement.SceneManager.sceneCount);
+			Assert.Equal("Loading", SceneMerge.GetScene("Loading").name);
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
 		public void TextIsTypedOutAgainAfterASkip()
 		{
 			var label = Scene.Add<UILabel>("Text");

@@ -37,6 +37,9 @@ namespace Game.Tests
 			MyPlayerPrefs.SetBoolean("sound", true);
 			MyPlayerPrefs.SetString("name", "player");
 			MyPlayerPrefs.SetInt("unsaved", 1);
+			MyPlayerPrefs.SetInt("a,b", 2);
+			MyPlayerPrefs.SetValue("moves", 5L);
+			MyPlayerPrefs.SetString("memo", null);
 			MyPlayerPrefs.Flush();
 			MyPlayerPrefs.SetInt("late", 1);
 			Engine.Reset();
@@ -47,9 +50,19 @@ namespace Game.Tests
 			Assert.Equal(true, run.Call("MyPlayerPrefs", "GetBoolean", "sound"));
 			Assert.Equal("player", run.Call("MyPlayerPrefs", "GetString", "name"));
 			Assert.Equal(false, run.Call("MyPlayerPrefs", "HasKey", "late"));
+			Assert.Equal(2, run.Call("MyPlayerPrefs", "GetInt", "a,b"));
+			Assert.Equal("", run.Call("MyPlayerPrefs", "GetString", "memo"));
+			var getvalue = run.LoadFromAssemblyName(new AssemblyName("Game")).GetType("MyPlayerPrefs").GetMethods().Single(m => m.Name == "GetValue" && m.GetParameters().Length == 1);
+			Assert.Equal(5L, getvalue.MakeGenericMethod(typeof(long)).Invoke(null, new object[] { "moves" }));
 			var keys = (string)run.Call("UnityEngine.PlayerPrefs", "GetString", "KeysInfo");
-			Assert.Equal(new[] { "Point_i", "name_s", "sound_b", "unsaved_i", "volume_f" }, keys.Split(',').OrderBy(k => k, StringComparer.Ordinal));
+			Assert.Equal(new[] { "Point_i", "a%2Cb_i", "memo_s", "moves_s", "name_s", "sound_b", "unsaved_i", "volume_f" }, keys.Split(',').OrderBy(k => k, StringComparer.Ordinal));
+			run.Call("MyPlayerPrefs", "DeleteKey", "unsaved");
+			run.Call("MyPlayerPrefs", "Flush");
 			run.Unload();
+
+			var next = new NewRun();
+			Assert.Equal(false, next.Call("MyPlayerPrefs", "HasKey", "unsaved"));
+			next.Unload();
 		}
 	}
 }
