@@ -186,6 +186,7 @@ public class Ending_02 : MonoBehaviour
     }
     public void SkipButton()
     {
+        slides[counter].SetActive(false);
         trigger.ColliderOff();
         GoToResult();
     }

@@ -136,7 +136,7 @@ public class GameManager21 : BaseGameManager {
 	public void TapUpCanSt21(){
 		if (Session.GetBoolean ("透視した", false) == false) {
 			if (GetPsi.handon == false) {
-				if (PlayerPrefs.GetInt ("Point", 0) > 0) {
+				if (PlayerPrefs.GetInt ("Point", 0) > 0 || GetPsi.selectpsi == 0) {
 					GetPsi.PsiUse ();
 
 					if (GetPsi.selectpsi == 1) {

@@ -410,6 +410,7 @@ public class GameManager22 : BaseGameManager
         tenkey08.GetComponent<Collider2D>().enabled = false;
         tenkey09.GetComponent<Collider2D>().enabled = false;
         clearcard.SetActive(true);
+        Session.SetBoolean("テンキーOK", true);
         StartCoroutine(TenkeyOk());
         AddToStartCommonTextSend("入力正解"); // Input correct answer
       }

@@ -290,7 +290,7 @@ public class GameManager24 : BaseGameManager
 			// 超能力使用
 			if (GetPsi.handon == false) {
 
-				if (PlayerPrefs.GetInt ("Point", 0) > 0) {
+				if (PlayerPrefs.GetInt ("Point", 0) > 0 || GetPsi.selectpsi == 0) {
 					GetPsi.PsiUse ();
 					if (GetPsi.selectpsi == 1) {
 						GetUpScreen.IsCloseButton = false;

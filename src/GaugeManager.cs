@@ -50,6 +50,10 @@ public class GaugeManager : MonoBehaviour {
         {
             getpoint = 100;
         }
+        else if (getpoint < 0)
+        {
+            getpoint = 0;
+        }
 
         now_point = getpoint;
 

@@ -19,7 +19,7 @@ public class PointManager : MonoBehaviour {
 	}
 
 	public void Change(int val){
-		int temp_Point = PlayerPrefs.GetInt ("Point", 3);
+		int temp_Point = PlayerPrefs.GetInt ("Point", 0);
 
 		points [temp_Point].SetActive (false);
 		menupoints [temp_Point].SetActive (false);

@@ -48,19 +48,21 @@ public class St21_Story : MonoBehaviour
     {
         char[] _char = str.ToCharArray();
         string hyouzi = string.Empty;
+        // The label is fixed at the start, so a tap that moves on while typing leaves the next label alone.
+        int slide = counter, line2 = j, line3 = k;
         for (int i = 0; i < _char.Length; i++)
         {
             hyouzi += _char[i];
-            switch (counter)
+            switch (slide)
             {
                 case 0:
                     labels1[0].GetComponent<UILabel>().text = hyouzi;
                     break;
                 case 1:
-                    labels2[j].GetComponent<UILabel>().text = hyouzi;
+                    labels2[line2].GetComponent<UILabel>().text = hyouzi;
                     break;
                 case 2:
-                    labels3[k].GetComponent<UILabel>().text = hyouzi;
+                    labels3[line3].GetComponent<UILabel>().text = hyouzi;
                     break;
             }
             yield return new WaitForSeconds(0.01f);

@@ -31,6 +31,10 @@ public class StageLocation : MonoBehaviour {
         private set;
     }
 
+    void Awake() {
+        InitLocation();
+    }
+
     public void Init() {
         Transform forparent = transform;
         grouplist.Clear();

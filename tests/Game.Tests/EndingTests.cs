@@ -308,6 +308,7 @@ namespace Game.Tests
 		public void St21StoryPlaysItsSlidesThenStage21Starts()
 		{
 			St21_Story story = null;
+			List<GameObject> labels2 = null;
 			Build("St21_Story", true, () =>
 			{
 				result = null;
@@ -315,10 +316,11 @@ namespace Game.Tests
 				var slides = Ui.Objects("Slide", 3, 1);
 				for (int i = 0; i < 3; i++) slides[i].AddComponent<TweenAlpha>().onFinished.Add(new EventDelegate(story, "Slide" + i + "TweenEnd"));
 				story.Set("trigger", trigger).Set("slides", slides).Set("skipButton", skip.GetComponent<UI2DSprite>())
-					.Set("labels1", Ui.Labels("Label1_", 1)).Set("labels2", Ui.Labels("Label2_", 2)).Set("labels3", Ui.Labels("Label3_", 20));
+					.Set("labels1", Ui.Labels("Label1_", 1)).Set("labels2", labels2 = Ui.Labels("Label2_", 2)).Set("labels3", Ui.Labels("Label3_", 20));
 			});
 
 			PlayToTheExit(23, () => story.OnTrigger(), "一度St21みてるぅ", story.OnTrigger, "Stage21");
+			Assert.Equal(new[] { "Label2_0", "Label2_1" }, labels2.Select(l => l.GetComponent<UILabel>().text));
 		}
 	}
 }

@@ -69,6 +69,11 @@ namespace Game.Tests
 			Assert.False(s.Psi.handon);
 			s.Wait(3f);
 			Assert.Equal(0, Point);
+
+			PlayerPrefs.SetInt("Point", 5);
+			s.Tap("TapUpWallShelf", 3f);
+			Assert.Equal(0, Point);
+			Assert.Equal("0", s.Gauge.psipoint.text);
 			Assert.Empty(Engine.Errors);
 		}
 

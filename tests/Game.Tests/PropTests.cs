@@ -294,5 +294,25 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { 1f, 1f }, fades.Select(f => f.alpha));
 		}
+
+		[Fact]
+		public void PointMarksMoveOnWithTheVideoReward()
+		{
+			PointManager manager = null;
+			Load(() =>
+			{
+				manager = Scene.Add<PointManager>("PointManager");
+				foreach (var marks in new[] { manager.points, manager.menupoints, manager.answerpoints })
+					marks.AddRange(Enumerable.Range(0, 10).Select(i => { var m = Scene.Object("Mark" + i); m.SetActive(false); return m; }));
+			});
+			Assert.True(manager.points[0].activeSelf);
+
+			UnityAdsUtility.UnityAdsShow();
+			Engine.Step();
+
+			Assert.Equal(1, PlayerPrefs.GetInt("Point"));
+			Assert.Equal(new[] { 1 }, Enumerable.Range(0, 10).Where(i => manager.points[i].activeSelf));
+			Assert.Empty(Engine.Errors);
+		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<GameManager21>(21, "Room01: 缶St21; Room02: パーツSt21",
-				"Room02BenchSt21: Part02ObjSt21; ItemParts02St21: ; ItemCanFrontSt21: ItemCanInPsiSt21;" +
+				"Room02BenchSt21: Part02ObjSt21; ItemParts02St21: ; ItemCanFrontSt21: ItemCanInPsiSt21; ItemCanBackSt21: ;" +
 				"ShelfRoom08St21: ; ShelfOpenRoom08St21: Part01ObjSt21; ItemParts01St21: ; ItemParts03St21: ; ClearItemSt21: ;" +
 				"LockSt21: PinkLockSt21+TweenRotation GreenLockSt21+TweenRotation BlueLockSt21+TweenRotation PinkLockBaseSt21 GreenLockBaseSt21 BlueLockBaseSt21");
 			s.Hide("ItemCanInPsiSt21");
@@ -26,6 +26,11 @@ namespace Game.Tests
 			s.Select("st21_item_can");
 			s.Select("st21_item_can");
 			Assert.Equal("缶アップ", s.Read());
+			PlayerPrefs.SetInt("Point", 0);
+			s.Tap("TapUpCanSt21");
+			Assert.Equal("缶裏", s.Read());
+			Assert.Equal("UpItemCanBackSt21", s.Up.NowUpScreenName);
+			PlayerPrefs.SetInt("Point", 100);
 			s.Power(2);
 			s.Tap("TapUpCanSt21", 1.5f);
 			Assert.Equal("缶念動力", s.Read());
@@ -169,13 +174,18 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetInt("Point", 100);
 			var s = StageScene.Load<GameManager24>(24, "Room01: ; Room02: トランプSt24",
-				"Room02BenchSt24: TrumpObjSt24; ItemTrumpSt24: TrumpPsiSt24; ShelfRoom05St24: ; DeskRoom06St24: ; DeskOpenRoom06St24: ; ClearItemSt24: ;" +
+				"Room02BenchSt24: TrumpObjSt24; ItemTrumpSt24: TrumpPsiSt24; ItemTrumpBackSt24: ; ShelfRoom05St24: ; DeskRoom06St24: ; DeskOpenRoom06St24: ; ClearItemSt24: ;" +
 				"TenkeySt24: " + StageScene.Tenkey(5));
 			s.Hide("TrumpPsiSt24");
 			int posts = Server.Posts.Count;
 			s.Tap("TapBenchRoom02St24").Tap("TapItemTrumpSt24");
 			Assert.Equal("トランプゲット", s.Read());
 			Assert.False(StageGroup.GetStageObject("トランプSt24").activeSelf);
+			PlayerPrefs.SetInt("Point", 0);
+			s.Tap("TapUpItemTrumpSt24");
+			Assert.Equal("トランプ裏アップ", s.Read());
+			Assert.Equal("UpItemTrumpBackSt24", s.Up.NowUpScreenName);
+			PlayerPrefs.SetInt("Point", 100);
 			s.Power(2);
 			s.Tap("TapUpItemTrumpSt24", 1.5f);
 			Assert.Equal("トランプ念動力", s.Read());
