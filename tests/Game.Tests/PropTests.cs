@@ -303,7 +303,7 @@ namespace Game.Tests
 			{
 				manager = Scene.Add<PointManager>("PointManager");
 				foreach (var marks in new[] { manager.points, manager.menupoints, manager.answerpoints })
-					marks.AddRange(Enumerable.Range(0, 10).Select(i => { var m = Scene.Object("Mark" + i); m.SetActive(false); return m; }));
+					marks.AddRange(Ui.Objects("Mark", 10));
 			});
 			Assert.True(manager.points[0].activeSelf);
 
