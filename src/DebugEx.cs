@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// デバッグクラス、通常のデバッグでは使わないでUニティコンソールデバッグ用使用
+/// デバッグクラス、通常のデバッグでは使わないでUnityコンソールデバッグ用使用
 /// </summary>
 public static class DebugEx
 {
