@@ -10,7 +10,7 @@ using System.IO;
 class Crypt : MonoBehaviour
 {
     //暗号化鍵指定
-    private static string sKy = "REPLACE_WITH_YOUR_32_CHAR_KEY___";
+    private static string sKey = "REPLACE_WITH_YOUR_32_CHAR_KEY___";
     private static string sIV = "REPLACE_WITH_YOUR_32_CHAR_IV____";
 
     /// <summary>
@@ -112,7 +112,6 @@ class Crypt : MonoBehaviour
 	/// <returns>暗号化した文字化列</returns>
 	public static string Encrypt(string prm_text_to_encrypt )
 	{
-		string EncryptedData = prm_text_to_encrypt;
 		//AESのインスタンスを作成
 		RijndaelManaged rijndael = new  RijndaelManaged();
 		
@@ -124,10 +123,8 @@ class Crypt : MonoBehaviour
 		
 		//鍵の作成
 		byte[] encryptedArray, toEncryptedArray;
-		byte[] keyBytes = new byte[0];
-		byte[] ivBytes = new byte[0];
-		keyBytes = System.Text.Encoding.UTF8.GetBytes( sKy );
-		ivBytes = System.Text.Encoding.UTF8.GetBytes( sIV );
+		byte[] keyBytes = System.Text.Encoding.UTF8.GetBytes( sKey );
+		byte[] ivBytes = System.Text.Encoding.UTF8.GetBytes( sIV );
 		
 		//暗号化オブジェクト
 		ICryptoTransform encryptor = rijndael.CreateEncryptor(keyBytes,ivBytes);
@@ -135,7 +132,7 @@ class Crypt : MonoBehaviour
 		CryptoStream csEncrypt = new CryptoStream( msEncrypt, encryptor, CryptoStreamMode.Write);
 
 		//利用するクラスの作成(暗号化する文字列をbyte配列にする)
-		toEncryptedArray = System.Text.Encoding.UTF8.GetBytes( EncryptedData );
+		toEncryptedArray = System.Text.Encoding.UTF8.GetBytes( prm_text_to_encrypt );
 
 		//ストリームに書き込む
 		csEncrypt.Write( toEncryptedArray, 0, toEncryptedArray.Length);
@@ -157,7 +154,6 @@ class Crypt : MonoBehaviour
 	/// <returns>複合化された文字列</returns>
 	public static string Decrypt( string prm_text_to_decrypt )
 	{
-		string sDecryptedData = prm_text_to_decrypt;
 		//AESのインスタンスを作成
 		RijndaelManaged rijndael = new RijndaelManaged();
 		
@@ -168,16 +164,14 @@ class Crypt : MonoBehaviour
 		rijndael.BlockSize = 256;
 		
 		//鍵の作成
-		byte[] keyBytes = new byte[0];
-		byte[] ivBytes = new byte[0];
-		keyBytes = System.Text.Encoding.UTF8.GetBytes( sKy );
-		ivBytes = System.Text.Encoding.UTF8.GetBytes( sIV );
+		byte[] keyBytes = System.Text.Encoding.UTF8.GetBytes( sKey );
+		byte[] ivBytes = System.Text.Encoding.UTF8.GetBytes( sIV );
 
 		//複号化クラス
 		ICryptoTransform decryptor = rijndael.CreateDecryptor( keyBytes, ivBytes );
 		
 		//複号化する文字列からMemoryStreamのインスタンスを作成
-		byte[] fromEncrypt = Convert.FromBase64String( sDecryptedData ); 
+		byte[] fromEncrypt = Convert.FromBase64String( prm_text_to_decrypt ); 
 		byte[] decryptedFromEncrypt = new byte[fromEncrypt.Length];
 		MemoryStream msDecrypt = new MemoryStream(fromEncrypt);
 		
