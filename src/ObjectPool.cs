@@ -60,7 +60,7 @@ public class ObjectPool : Singleton<ObjectPool>
             }
         }
 
-        gameObject = (GameObject)Instantiate(prefab, position, rotation);
+        gameObject = Instantiate(prefab, position, rotation);
         gameObject.transform.parent = transform;
         gameObjectList.Add(gameObject);
 
@@ -87,7 +87,7 @@ public class ObjectPool : Singleton<ObjectPool>
         while (true)
         {
             yield return new WaitForSeconds(interval);
-            RemoveOnject(PrepareCount);
+            RemoveObject(PrepareCount);
         }
     }
 
@@ -95,7 +95,7 @@ public class ObjectPool : Singleton<ObjectPool>
     /// オブジェクトを max 数で削除(確保する数)
     /// </summary>
     /// <param name="max">Max.</param>
-    void RemoveOnject(int max)
+    void RemoveObject(int max)
     {
         foreach (int key in pooledGameObjects.Keys)
         {
