@@ -97,8 +97,7 @@ public class SceneMerge : Singleton<SceneMerge> {
 
 	private int _StageSceneCount()
 	{
-		var count = scenedata.SceneInfos.Count(stage => stage.name.Contains("Stage"));
-		return count;
+		return scenedata.SceneInfos.Count(stage => stage.name.Contains("Stage"));
 	}
 
 	/// <summary>
@@ -115,11 +114,11 @@ public class SceneMerge : Singleton<SceneMerge> {
 			return result;
 		}
 
-		var nextsatge = PublicMethod.StringBuild("Stage", (stagescene+1).ToString("d2"));
-		var hit = scenedata.SceneInfos.Count (info => info.name == nextsatge);
+		var nextstage = PublicMethod.StringBuild("Stage", (stagescene+1).ToString("d2"));
+		var hit = scenedata.SceneInfos.Count (info => info.name == nextstage);
 		if(hit == 1)
 		{
-			result = nextsatge;
+			result = nextstage;
 		}
 
 
@@ -142,9 +141,9 @@ public class SceneMerge : Singleton<SceneMerge> {
 	public static T GetSceneRootObject<T>(string scenename) where T:MonoBehaviour
 	{
 		T result = null;
-		var scenerootobjecs = Singleton<SceneMerge>.Instance._GetScene (scenename).GetRootGameObjects ().ToList();
-		for (int i = 0; i < scenerootobjecs.Count; i++) {
-			result = scenerootobjecs[i].GetComponent<T>();
+		var scenerootobjects = Singleton<SceneMerge>.Instance._GetScene (scenename).GetRootGameObjects ().ToList();
+		for (int i = 0; i < scenerootobjects.Count; i++) {
+			result = scenerootobjects[i].GetComponent<T>();
 			if (result != null) {
 				break;
 			}
