@@ -212,13 +212,13 @@ public static class MyExtention
             int idx1 = UnityEngine.Random.Range(0, _this.Count);
             int idx2 = UnityEngine.Random.Range(0, _this.Count);
 
-            T huf = _this[idx1];
+            T swap = _this[idx1];
             _this[idx1] = _this[idx2];
-            _this[idx2] = huf;
+            _this[idx2] = swap;
         }
     }
 
-    public static void MyLineDrow(this GameObject _this, Vector3 start, Vector3 end)
+    public static void MyLineDraw(this GameObject _this, Vector3 start, Vector3 end)
     {
         LineRenderer lineRenderer = _this.GetComponent<LineRenderer>();
         if (lineRenderer == null)
@@ -732,7 +732,7 @@ public static class MyExtention
     }
 
     //孫以下撥除
-    public static List<GameObject> GetChiildOnly<T>(this Transform _this) where T : MonoBehaviour
+    public static List<GameObject> GetChildOnly<T>(this Transform _this) where T : MonoBehaviour
     {
         List<GameObject> vchild = new List<GameObject>();
         foreach (Transform vlist in _this.transform)
@@ -743,7 +743,7 @@ public static class MyExtention
     }
 
     //孫以下撥除
-    public static List<T> GetComponentChiildOnly<T>(this Transform _this) where T: Component
+    public static List<T> GetComponentChildOnly<T>(this Transform _this) where T: Component
     {
         List<T> vchild = new List<T>();
         foreach (Transform vlist in _this.transform)
