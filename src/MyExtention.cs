@@ -620,7 +620,7 @@ public static class MyExtention
         _this.GetComponent<Rigidbody>().useGravity = true;
         _this.GetComponent<Rigidbody>().isKinematic = false;
         _this.GetComponent<Rigidbody>().angularDrag = 0;
-        _this.GetComponent<Rigidbody>().constraints = (RigidbodyConstraints)(126 & ~(int)arg_flag);
+        _this.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll & ~arg_flag;
         UnityEngine.Vector3 velocity_dir = arg_dir.normalized;
         _this.GetComponent<Rigidbody>().velocity = velocity_dir * arg_velocity;
         _this.GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, arg_z_rote);

@@ -194,6 +194,7 @@ namespace UnityEngine
 		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezeRotationZ = 64,
+		FreezeAll = 126,
 	}
 
 	public class Rigidbody : Component
