@@ -142,8 +142,7 @@ public static class MyExtention
     {
         float min = Mathf.Clamp(criteria - range, 0, 180);
         float max = Mathf.Clamp(criteria + range, 0, 180);
-        bool range_check = _this >= min && _this <= max;
-        return range_check;
+        return _this >= min && _this <= max;
     }
 
     public static string ColorToUInt(this UnityEngine.Color _this)
@@ -201,8 +200,7 @@ public static class MyExtention
 
     public static Vector3 ScreenPos(this Transform _this, UnityEngine.Camera camera)
     {
-        Vector3 pos = camera.WorldToScreenPoint(_this.position);
-        return pos;
+        return camera.WorldToScreenPoint(_this.position);
     }
 
     public static void RandomSort<T>(this List<T> _this,int count)
@@ -681,16 +679,14 @@ public static class MyExtention
         decimal Hours = Math.Floor(_this / 3600);
         decimal Minute = Math.Floor((_this - (Hours * 3600)) / 60);
         decimal Seconds = Math.Floor(_this % 60);
-        string time = string.Format("{0:00}:{1:00}:{2:00}", Hours, Minute, Seconds);
-        return time;
+        return string.Format("{0:00}:{1:00}:{2:00}", Hours, Minute, Seconds);
     }
 
     public static string CountToMinutesTime(this decimal _this)
     {
         decimal Minute = Math.Floor(_this / 60);
         decimal Seconds = Math.Floor(_this % 60);
-        string time = string.Format("{0:00}:{1:00}", Minute, Seconds);
-        return time;
+        return string.Format("{0:00}:{1:00}", Minute, Seconds);
     }
 
     public static string CountToTime(this double _this)
@@ -698,16 +694,14 @@ public static class MyExtention
         double Hours = Math.Floor(_this / 3600);
         double Minute = Math.Floor((_this - (Hours * 3600)) / 60);
         double Seconds = Math.Floor(_this % 60);
-        string time = string.Format("{0:00}:{1:00}:{2:00}", Hours, Minute, Seconds);
-        return time;
+        return string.Format("{0:00}:{1:00}:{2:00}", Hours, Minute, Seconds);
     }
 
     public static string CountToMinutesTime(this double _this)
     {
         double Minute = Math.Floor(_this / 60);
         double Seconds = Math.Floor(_this % 60);
-        string time = string.Format("{0:00}:{1:00}", Minute, Seconds);
-        return time;
+        return string.Format("{0:00}:{1:00}", Minute, Seconds);
     }
     #endregion
 
