@@ -93,8 +93,7 @@ public class BaseObject : MonoBehaviour
 	/// <param name="camera">Camera.</param>
 	public Vector3 ScreenPosition( Camera camera )
 	{
-		var screenPos = camera.WorldToScreenPoint( Position );
-		return screenPos;
+		return camera.WorldToScreenPoint( Position );
 	}
 
 

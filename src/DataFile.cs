@@ -62,9 +62,7 @@ public class DataFile : MonoBehaviour
 	// 永続データパスからロードする
 	public static void DataLoad()
 	{
-		string path = string.Empty;
-
-		path = Application.persistentDataPath + "/StageData/StageData.txt";
+		string path = Application.persistentDataPath + "/StageData/StageData.txt";
 		string directoryPath = System.IO.Path.GetDirectoryName(path);
 		if (!System.IO.Directory.Exists(directoryPath))
 		{
@@ -138,8 +136,6 @@ public class DataFile : MonoBehaviour
 	public static void Create()
 	{
 
-		string path = string.Empty;
-
 		SortedDictionary<string, string> items = new SortedDictionary<string, string>(mapinfo);
 
 		StringBuilder sb = new StringBuilder();
@@ -150,7 +146,7 @@ public class DataFile : MonoBehaviour
 			sb.Append(pair.Value.ToString());
 			sb.Append("&");
 		}
-		path = Application.persistentDataPath + "/StageData/StageData.txt";
+		string path = Application.persistentDataPath + "/StageData/StageData.txt";
 		string directoryPath = System.IO.Path.GetDirectoryName(path);
 		if (!System.IO.Directory.Exists(directoryPath))
 		{

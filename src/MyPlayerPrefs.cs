@@ -226,7 +226,7 @@ public static class MyPlayerPrefs
         if (playerPrefsHashtable.ContainsKey (arg_key)) {
             return playerPrefsHashtable [arg_key] is Type value ? value : (Type)System.Convert.ChangeType (playerPrefsHashtable [arg_key], typeof(Type));
         } else {
-            return (Type)default(Type);
+            return default(Type);
         }
     }
 
