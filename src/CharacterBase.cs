@@ -54,12 +54,12 @@ public class CharacterBase : MonoBehaviour
     {
     }
     /* キャラクター表示のためプレートを表示 */
-    public void PlateChange(Line linedeta)
+    public void PlateChange(Line linedata)
     {
-        string name = linedeta.platename;
-        string face =  linedeta.face;
-        PointType point = linedeta.pointtype;
-        PlateType type = linedeta.platetype;
+        string name = linedata.platename;
+        string face =  linedata.face;
+        PointType point = linedata.pointtype;
+        PlateType type = linedata.platetype;
 
         if(string.IsNullOrEmpty(name) || name == "無")
         {

@@ -5,13 +5,13 @@ using System;
 public class Flag<T> where T : IConvertible
 {
 	private uint flag;
-	private T temp;
+	private T flag_max;
 	private uint BASE_FLAG = 1;
 
 	//コンストラクタ
 	public Flag(T arg_flag_max)
 	{
-		temp = arg_flag_max;
+		flag_max = arg_flag_max;
 	}
 
 	//フラグ番号に対応さるエラーチェックを行います
@@ -81,8 +81,8 @@ public class Flag<T> where T : IConvertible
 	//全フラグの値を変更します
 	public void SetFlag(bool arg_flag)
 	{
-		string[] TempEnum = Enum.GetNames(temp.GetType());
-		Array TempEnumValue = Enum.GetValues(temp.GetType());
+		string[] TempEnum = Enum.GetNames(flag_max.GetType());
+		Array TempEnumValue = Enum.GetValues(flag_max.GetType());
 
 		for (int i = 0; i < TempEnum.Length - 1; ++i)
 		{
@@ -110,9 +110,9 @@ public class Flag<T> where T : IConvertible
 	//全フラグの値を取得します
 	public bool[] GetFlags()
 	{
-		bool[] arg_tempflag = new bool[temp.ToInt32(null)];
+		bool[] arg_tempflag = new bool[flag_max.ToInt32(null)];
 
-		Array TempEnumValue = Enum.GetValues(temp.GetType());
+		Array TempEnumValue = Enum.GetValues(flag_max.GetType());
 
 		for (int i = 0; i < arg_tempflag.Length; ++i)
 		{
@@ -132,13 +132,13 @@ public class Flag<T> where T : IConvertible
 	//全フラグの値を表示します
 	public void ShowAllFlag()
 	{
-		string[] TempEnum = Enum.GetNames(temp.GetType());
-		Array TempEnumValue = Enum.GetValues(temp.GetType());
+		string[] TempEnum = Enum.GetNames(flag_max.GetType());
+		Array TempEnumValue = Enum.GetValues(flag_max.GetType());
 
 		for (int i = 0; i < TempEnum.Length - 1; ++i)
 		{
 
-			Debug.Log(temp.GetType().Name + "." + TempEnum[i] +
+			Debug.Log(flag_max.GetType().Name + "." + TempEnum[i] +
 							  ": " + this.GetFlag((T)TempEnumValue.GetValue(i)));
 		}
 	}
