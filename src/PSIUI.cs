@@ -333,7 +333,7 @@ public class PSIUI : Singleton<PSIUI>
         // onpsi toggles the power menu, closing it if open or opening it if closed, and also hides
         // any hint labels.
         onpsi();
-        Singleton<UpScreenGroup>.instance.OnUpScreenClose();
+        Singleton<UpScreenGroup>.Instance.OnUpScreenClose();
         toolbar.IsToolBarInActive(ToolBar.Type.Bottom);
         hintwindow.SetActive(true);
         hintview.TextUpdate("hint01");
@@ -353,7 +353,7 @@ public class PSIUI : Singleton<PSIUI>
             if(PlayerPrefs.GetInt("Point",0) > 9)
             {
                 onpsi();
-                Singleton<UpScreenGroup>.instance.OnUpScreenClose();
+                Singleton<UpScreenGroup>.Instance.OnUpScreenClose();
                 toolbar.IsToolBarInActive(ToolBar.Type.Bottom);
                 hintwindow.SetActive(true);
                 hintview.TextUpdate("hint02");
@@ -367,7 +367,7 @@ public class PSIUI : Singleton<PSIUI>
         else
         {
             onpsi();
-            Singleton<UpScreenGroup>.instance.OnUpScreenClose();
+            Singleton<UpScreenGroup>.Instance.OnUpScreenClose();
             toolbar.IsToolBarInActive(ToolBar.Type.Bottom);
             hintwindow.SetActive(true);
             hintview.TextUpdate("hint02");
@@ -387,7 +387,7 @@ public class PSIUI : Singleton<PSIUI>
             if(PlayerPrefs.GetInt("Point",0) > 19)
             {
                 onpsi();
-                Singleton<UpScreenGroup>.instance.OnUpScreenClose();
+                Singleton<UpScreenGroup>.Instance.OnUpScreenClose();
                 toolbar.IsToolBarInActive(ToolBar.Type.Bottom);
                 hintwindow.SetActive(true);
                 hintview.TextUpdate("answer");
@@ -401,7 +401,7 @@ public class PSIUI : Singleton<PSIUI>
         else
         {
             onpsi();
-            Singleton<UpScreenGroup>.instance.OnUpScreenClose();
+            Singleton<UpScreenGroup>.Instance.OnUpScreenClose();
             toolbar.IsToolBarInActive(ToolBar.Type.Bottom);
             hintwindow.SetActive(true);
             hintview.TextUpdate("answer");

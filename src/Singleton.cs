@@ -24,11 +24,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Instanceの別名
-	/// </summary>
-	public static T instance { get { return Instance; } }
-
-	/// <summary>
 	/// 最初のインスタンスなら保持してtrue、後から来た複製は破棄してfalse
 	/// </summary>
 	protected bool CheckInstance()

@@ -404,9 +404,9 @@ public class TextWindow : Singleton<TextWindow>
             }
         }
 
-        if (Singleton<UpScreenGroup>.instance.IsCloseButton)
+        if (Singleton<UpScreenGroup>.Instance.IsCloseButton)
         {
-            while (Singleton<UpScreenGroup>.instance.IsUpScreen)
+            while (Singleton<UpScreenGroup>.Instance.IsUpScreen)
             {
                 yield return null;
             }

@@ -553,7 +553,7 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
       IsUpScreen = false;
       IsUp = false;
 
-      Singleton<TextWindow>.instance.Frame.SetActive(false);
+      Singleton<TextWindow>.Instance.Frame.SetActive(false);
 
       upobj.Clear();
 
