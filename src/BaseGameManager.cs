@@ -382,7 +382,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
 		commonMethod.SetEvent("棚Room05", TapShelfRoom05);
 		commonMethod.SetEvent("机Room06", TapDeskRoom06);
 		commonMethod.SetEvent("机閉めRoom06", TapUpDeskRoom06);
-		commonMethod.SetEvent("机開けRoom06", TapUpDeskOpenRoom064);
+		commonMethod.SetEvent("机開けRoom06", TapUpDeskOpenRoom06);
 		commonMethod.SetEvent("通気口Room06", TapDrawerRoom06);
 		commonMethod.SetEvent("通気口閉めRoom06", TapUpDrawerRoom06);
 		commonMethod.SetEvent("通気口開けRoom06", TapUpDrawerOpenRoom06);
@@ -551,7 +551,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
 		GetUpScreen.SelectUpScreenClose("DeskRoom06");
 		GetUpScreen.OnUpScreen("DeskRoom06", true);
 	}
-	private void TapUpDeskOpenRoom064()
+	private void TapUpDeskOpenRoom06()
 	{
 		AudioController.Play("drawer");
 		GetUpScreen.SelectUpScreenClose("DeskOpenRoom06");
