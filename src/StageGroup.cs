@@ -230,8 +230,7 @@ public class StageGroup : Singleton<StageGroup> {
         nowobj = grouplist[id].CacheGameObject;
         nowobj.SetActive( true );
 
-        string s = PublicMethod.StringBuild( grouplist[id].Location, "の", grouplist[id].Tag );
-        Location = s;
+        Location = PublicMethod.StringBuild( grouplist[id].Location, "の", grouplist[id].Tag );
     }
     void _FirstEventGroupActive( int id ) {
         foreach( var item in grouplist ) {
@@ -287,8 +286,7 @@ public class StageGroup : Singleton<StageGroup> {
         string s = string.Empty;
         if( id < grouplist.Count ) {
             s = grouplist[id].Tag;
-            string str = PublicMethod.StringBuild( grouplist[id].Location, "の", grouplist[id].Tag );
-            Location = str;
+            Location = PublicMethod.StringBuild( grouplist[id].Location, "の", grouplist[id].Tag );
         } else {
             s = "バグです";
         }
