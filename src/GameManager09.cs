@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 public class GameManager09 : BaseGameManager
 {
-    /// <summary>チュートリアルチュートリアルスタート</summary>
+    /// <summary>チュートリアルスタート</summary>
     [SerializeField]
     private GameObject tutorial_start;
 
