@@ -32,13 +32,13 @@ public class Balloon : MonoBehaviour {
 			balloon.enabled = false;
 		}
 
-		int y = UnityEngine.Random.Range(0,640);
+		int x = UnityEngine.Random.Range(0,640);
 
 		float z = balloon.transform.localPosition.z;
 
-		balloon.GetComponent <TweenPosition>().from = new Vector3 (y-320, pos_y, z);
+		balloon.GetComponent <TweenPosition>().from = new Vector3 (x-320, pos_y, z);
 
-		balloon.GetComponent <TweenPosition>().to = new Vector3 (y-320, 900f, z);
+		balloon.GetComponent <TweenPosition>().to = new Vector3 (x-320, 900f, z);
 
 		balloon.GetComponent <TweenPosition>().ResetToBeginning ();
 
