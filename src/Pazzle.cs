@@ -65,9 +65,7 @@ public class Pazzle : MonoBehaviour {
         });
     }
 	private int ReturnBoxParentNo(Transform _object) {
-        int no = int.Parse(_object.parent.name.Replace("Block", string.Empty));
-
-        return no;
+        return int.Parse(_object.parent.name.Replace("Block", string.Empty));
     }
 
     private bool IsCanMoveBlock(int _blockNo) {
