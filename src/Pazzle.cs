@@ -89,25 +89,25 @@ public class Pazzle : MonoBehaviour {
 			return;
         }
 
-        var temp = touchedBoxsParentNo;
+        var blockNo = touchedBoxsParentNo;
 
-        var newBlockNo = temp;
+        var newBlockNo = blockNo;
 
         if (_flick.Direction == FlickEventArgs.Direction4.Up)
         {
-            newBlockNo = temp - 3;
+            newBlockNo = blockNo - 3;
         }
         if (_flick.Direction == FlickEventArgs.Direction4.Down)
         {
-            newBlockNo = temp + 3;
+            newBlockNo = blockNo + 3;
         }
-        if (_flick.Direction == FlickEventArgs.Direction4.Right && !IsPlaceRightSide(temp))
+        if (_flick.Direction == FlickEventArgs.Direction4.Right && !IsPlaceRightSide(blockNo))
         {
-            newBlockNo = temp + 1;
+            newBlockNo = blockNo + 1;
         }
-        if (_flick.Direction == FlickEventArgs.Direction4.Left && !IsPlaceLeftSide(temp))
+        if (_flick.Direction == FlickEventArgs.Direction4.Left && !IsPlaceLeftSide(blockNo))
         {
-            newBlockNo = temp - 1;
+            newBlockNo = blockNo - 1;
         }
 
         if (newBlockNo < 0 | newBlockNo >= 9)
