@@ -95,7 +95,7 @@ public class GameManager01 : BaseGameManager
         tutorial_start.SetActive(true);
     }
 
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
     {
         yield return StartCoroutine(GetStageTextSend("ステージ開始イベント"));
 
@@ -128,7 +128,7 @@ public class GameManager01 : BaseGameManager
 
     public override void TutorialFinish()
     {
-        StartCoroutine(IEventStrat());
+        StartCoroutine(IEventStart());
     }
 
     protected override void SetText()

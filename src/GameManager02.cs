@@ -59,10 +59,10 @@ public class GameManager02 : BaseGameManager
             Singleton<AdManager>.Instance.IconHide();
         }
 
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
     {
         //ツールバー
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

@@ -56,11 +56,11 @@ public class GameManager03 : BaseGameManager
 			AdManager.Instance.IconHide ();
 		}
 
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
     // ゲーム開始
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
     {
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
 		GetStageGroup.IsObjColl = false;

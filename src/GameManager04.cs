@@ -53,11 +53,11 @@ public class GameManager04 : BaseGameManager
 			AdManager.Instance.IconHide ();
 		}
 
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
     // ゲーム開始
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
     {
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
 		GetStageGroup.IsObjColl = false;

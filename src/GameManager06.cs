@@ -99,10 +99,10 @@ public class GameManager06 : BaseGameManager
             Singleton<AdManager>.Instance.IconHide(new string[0]);
         }
 
-        yield return StartCoroutine(this.IEventStrat());
+        yield return StartCoroutine(this.IEventStart());
     }
 
-    private IEnumerator IEventStrat()
+    private IEnumerator IEventStart()
     {
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
         GetStageGroup.IsObjColl = false;

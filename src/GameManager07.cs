@@ -191,14 +191,14 @@ public class GameManager07 : BaseGameManager {
 			AdManager.Instance.IconHide();
 		}
 		// ゲームスタート時に実行するコマンドです。
-		yield return StartCoroutine (IEventStrat ());
+		yield return StartCoroutine (IEventStart ());
 	}
 
 	/// <summary>
 	/// 演出基本
 	/// </summary>
 	/// <returns></returns>
-	IEnumerator IEventStrat(){
+	IEnumerator IEventStart(){
 		GetUI.GetToolBar.IsToolBarActive (ToolBar.Type.Bottom);
 		GetStageGroup.IsObjColl=false;
 

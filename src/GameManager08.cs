@@ -93,10 +93,10 @@ public class GameManager08 : BaseGameManager {
 			AdManager.Instance.IconHide();		//画面に大型バナー出てるので消しておく
 		}
 
-		yield return StartCoroutine(IEventStrat());
+		yield return StartCoroutine(IEventStart());
 	}
 
-	IEnumerator IEventStrat()
+	IEnumerator IEventStart()
 	{
 		//解説送り開始
 		GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

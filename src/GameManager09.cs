@@ -99,10 +99,10 @@ public class GameManager09 : BaseGameManager
         if( AdManager.Instance != null){
             AdManager.Instance.IconHide(); 
         }
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
     /// <summary> イベントスタート</summary>
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
     {
         //ツールバー表示
         this.GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

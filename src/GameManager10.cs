@@ -160,10 +160,10 @@ public class GameManager10 : BaseGameManager
             Singleton<AdManager>.Instance.IconHide();
         }
 
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
-    private IEnumerator IEventStrat()
+    private IEnumerator IEventStart()
     {
         // ツールバーを有効
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

@@ -68,10 +68,10 @@ public class GameManager12 : BaseGameManager
             Singleton<AdManager>.Instance.IconHide(new string[0]);
         }
 	
-		yield return StartCoroutine (IEventStrat ());
+		yield return StartCoroutine (IEventStart ());
 	}
 
-    IEnumerator IEventStrat
+    IEnumerator IEventStart
         ()
     {
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

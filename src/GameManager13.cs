@@ -196,11 +196,11 @@ public class GameManager13 : BaseGameManager
             Singleton<AdManager>.Instance.IconHide();
         }
 
-       yield return StartCoroutine ( IEventStrat () );
+       yield return StartCoroutine ( IEventStart () );
 
     }
 
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
 	{
 		GetUI.GetToolBar.IsToolBarActive( ToolBar.Type.Bottom );
 

@@ -166,11 +166,11 @@ public class GameManager14 : BaseGameManager
         }
 
         // ゲームスタート演出
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
     // ゲームスタート演出
-    private IEnumerator IEventStrat()
+    private IEnumerator IEventStart()
     {
         // 下部分ツールバーを表示
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

@@ -215,14 +215,14 @@ public class GameManager15 : BaseGameManager
 			Singleton<AdManager>.Instance.IconHide();
 		}
 
-		yield return StartCoroutine (IEventStrat ());
+		yield return StartCoroutine (IEventStart ());
 	}
 
 
 	/// <summary>
 	/// 各ステージ事項実行
 	/// </summary>
-	IEnumerator IEventStrat()
+	IEnumerator IEventStart()
 	{
 		//ツールバー台
 		GetUI.GetToolBar.IsToolBarActive (ToolBar.Type.Bottom);

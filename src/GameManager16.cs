@@ -127,10 +127,10 @@ public class GameManager16 : BaseGameManager {
 			//アイコン非表示
 			AdManager.Instance.IconHide();
 		}
-		yield return StartCoroutine(IEventStrat());
+		yield return StartCoroutine(IEventStart());
 	}
 
-	private IEnumerator IEventStrat() {
+	private IEnumerator IEventStart() {
 		//吹き出しを表示させる
 		GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
 		GetStageGroup.IsObjColl = false;

@@ -98,11 +98,11 @@ public class GameManager17 : BaseGameManager
 				new string[] {  }
 			);
 
-    yield return StartCoroutine(IEventStrat());
+    yield return StartCoroutine(IEventStart());
   }
 
   /// <summary> イベント開始 </summary>
-  IEnumerator IEventStrat()
+  IEnumerator IEventStart()
   {
     //ハンバーガー起動 
     GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);

@@ -148,10 +148,10 @@ public class GameManager18 : BaseGameManager {
 		if (AdManager.Instance != null) {
 			AdManager.Instance.IconHide();
 		}
-		yield return StartCoroutine(IEventStrat());
+		yield return StartCoroutine(IEventStart());
 	}
 
-	IEnumerator IEventStrat() {
+	IEnumerator IEventStart() {
 		GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
 
 		//コライダー

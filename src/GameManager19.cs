@@ -221,10 +221,10 @@ public class GameManager19 : BaseGameManager
             AdManager.Instance.IconHide();
         }
 
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
-    private IEnumerator IEventStrat()
+    private IEnumerator IEventStart()
     {
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
         GetStageGroup.IsObjColl = false;

@@ -143,10 +143,10 @@ public class GameManager20 : BaseGameManager {
 			Singleton<AdManager>.Instance.IconHide ();
 		}
 		// ========== バナー処理 ess ========== //
-		yield return StartCoroutine (IEventStrat ());
+		yield return StartCoroutine (IEventStart ());
 	}
 
-	IEnumerator IEventStrat() {
+	IEnumerator IEventStart() {
 
 		GetUI.GetToolBar.IsToolBarActive (ToolBar.Type.Bottom);
 

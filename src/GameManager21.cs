@@ -66,11 +66,11 @@ public class GameManager21 : BaseGameManager {
 		if( AdManager.Instance != null ) {
 			AdManager.Instance.IconHide ();
 		}
-		yield return StartCoroutine (IEventStrat ());
+		yield return StartCoroutine (IEventStart ());
 	}
 		
 
-	private IEnumerator IEventStrat() {
+	private IEnumerator IEventStart() {
 		GetUI.GetToolBar.IsToolBarActive( ToolBar.Type.Bottom );
 		GetStageGroup.IsObjColl = false;
 		yield return null;

@@ -86,10 +86,10 @@ public class GameManager22 : BaseGameManager
     if (AdManager.Instance != null)
       AdManager.Instance.IconHide();
 
-    yield return StartCoroutine(IEventStrat());
+    yield return StartCoroutine(IEventStart());
   }
 
-  IEnumerator IEventStrat()
+  IEnumerator IEventStart()
   {
     GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
     GetStageGroup.IsObjColl = false;

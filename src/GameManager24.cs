@@ -210,12 +210,12 @@ public class GameManager24 : BaseGameManager
 			AdManager.Instance.IconHide ();
 		}
 
-		yield return StartCoroutine (IEventStrat ());
+		yield return StartCoroutine (IEventStart ());
 
 
 	}
 
-	IEnumerator IEventStrat ()
+	IEnumerator IEventStart ()
 	{
 		GetUI.GetToolBar.IsToolBarActive (ToolBar.Type.Bottom);
 		GetStageGroup.IsObjColl = false;

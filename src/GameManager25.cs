@@ -125,10 +125,10 @@ public class GameManager25 : BaseGameManager
             AdManager.Instance.IconHide();
         }
 
-        yield return StartCoroutine(IEventStrat());
+        yield return StartCoroutine(IEventStart());
     }
 
-    IEnumerator IEventStrat()
+    IEnumerator IEventStart()
     {
         GetUI.GetToolBar.IsToolBarActive(ToolBar.Type.Bottom);
         GetStageGroup.IsObjColl = false;
