@@ -60,7 +60,7 @@ public class Pazzle : MonoBehaviour {
 
         box_list.ForEach(t =>
         {
-            t.GetComponent<TweenPosition>().SetOnFinished(AnswerChecer);
+            t.GetComponent<TweenPosition>().SetOnFinished(AnswerChecker);
 
         });
     }
@@ -165,7 +165,7 @@ public class Pazzle : MonoBehaviour {
         onBoxPlaceNumber[index] = _afterPlaceBlockNo;
     }
 
-    private void AnswerChecer() {
+    private void AnswerChecker() {
         var boxFlag = new List<bool>();
 
         for (int i = 0; i < answerBlocks.Count; i++) {
