@@ -22,20 +22,20 @@ public class SwipeBubble : MonoBehaviour {
 		SpriteRenderer sp = GetComponent<SpriteRenderer>();
 		
 		if (direction_pos.x > 50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * 0.0005f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * 0.0005f) ;
+			sp.SetColor(alpha);
 		}
 		else if (direction_pos.x < -50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * -0.0005f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * -0.0005f) ;
+			sp.SetColor(alpha);
 		}
 		else if (direction_pos.y > 50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * 0.0005f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * 0.0005f) ;
+			sp.SetColor(alpha);
 		}
 		else if (direction_pos.y < -50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * -0.0005f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * -0.0005f) ;
+			sp.SetColor(alpha);
 		}
 
 		if (sp.color.a < 0.2f) {

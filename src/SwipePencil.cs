@@ -31,20 +31,20 @@ public class SwipePencil : MonoBehaviour {
 		SpriteRenderer sp = GetComponent<SpriteRenderer>();
 
 		if (direction_pos.x > 50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * 0.0002f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * 0.0002f) ;
+			sp.SetColor(alpha);
 		}
 		else if (direction_pos.x < -50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * -0.0002f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.x * -0.0002f) ;
+			sp.SetColor(alpha);
 		}
 		else if (direction_pos.y > 50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * 0.0002f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * 0.0002f) ;
+			sp.SetColor(alpha);
 		}
 		else if (direction_pos.y < -50f) {
-			float apha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * -0.0002f) ;
-			sp.SetColor(apha);
+			float alpha = Mathf.Lerp(sp.color.a,0f,direction_pos.y * -0.0002f) ;
+			sp.SetColor(alpha);
 		}
 
 		if (sp.color.a < 0.4f) {
