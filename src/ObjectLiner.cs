@@ -12,7 +12,7 @@ using UnityEngine;
 [RequireComponent(typeof(AddEventDelegate))]
 public class ObjectLiner : MonoBehaviour {
 
-	public AnimationTyoe type;
+	public AnimationType type;
 
 	/// <summary>
 	/// ターゲットオブジェクト
@@ -99,14 +99,14 @@ public class ObjectLiner : MonoBehaviour {
 		}
 
 		//Lineタイプであれば
-		if(type == AnimationTyoe.Constant)
+		if(type == AnimationType.Constant)
 		{
 			// Lerp clamps f to 0..1, so with time 2 and 0.5 seconds elapsed, f is 0.25 and the
 			// object sits a quarter of the way along.
 			this_obj.position = Vector3.Lerp(start, target_obj.position, f);
 		}
 		//Curveタイプであれば
-		else if(type == AnimationTyoe.Curve)
+		else if(type == AnimationType.Curve)
 		{
 			//アニメーションカーブから指定時間の位置を抜き出す
 			float evaf = curve.Evaluate(f);
@@ -129,7 +129,7 @@ public class ObjectLiner : MonoBehaviour {
 		Gizmos.DrawLine(start, target_obj.position);
 	}
 
-	public enum AnimationTyoe{
+	public enum AnimationType{
 		Constant,
 		Curve,
 	}
