@@ -91,7 +91,6 @@ public class AppliDataTransmission : Singleton<AppliDataTransmission>
 		else if( データの種類 == DataType.武器所持ユーザーカウント ) {
 			data.Append( "1" );
 		}
-		data_url = string.Empty;
 		data_url = URL + data.ToString();
 
 		#if UNITY_ANDROID

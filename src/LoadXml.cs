@@ -23,8 +23,7 @@ public class LoadXml : MonoBehaviour
 	/// </summary>
 	private void LoadingXml()
 	{
-		string fileName = string.Empty;
-		fileName = "init_and.php";
+		string fileName = "init_and.php";
 
 		string XmlFilePath = ServerExamination.BaseURL
 			+ fileName

@@ -46,8 +46,7 @@ public class ServerExamination : MonoBehaviour {
 
 	private IEnumerator _IRequestWWW()
 	{
-		string xmlurl = string.Empty;
-		xmlurl = "init_and.php";
+		string xmlurl = "init_and.php";
 		string url = PublicMethod.StringBuild (BaseURL, xmlurl, "?version=", "100");
 		using (WWW www = new WWW (url)) {
 
