@@ -64,8 +64,7 @@ namespace PririVan
 
 		public override string ToString()
 		{
-			string log = PublicMethod.StringBuild("&", Key, "=", Value);
-			return log;
+			return PublicMethod.StringBuild("&", Key, "=", Value);
 		}
 
 		public void EditorSetKey(string _key)
