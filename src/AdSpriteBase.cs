@@ -111,18 +111,18 @@ public class AdSpriteBase : MonoBehaviour
 	/// <param name="adcamera">Adcamera.</param>
 	public void Pointinit( Camera adcamera )
 	{
-		tk2dCameraAnchor trackphoto = this.gameObject.GetComponent<tk2dCameraAnchor>();
+		tk2dCameraAnchor anchor = this.gameObject.GetComponent<tk2dCameraAnchor>();
 		// Without a tk2dCameraAnchor on this object the call does nothing.
-		if( trackphoto == null )
+		if( anchor == null )
 		{
 			return;
 		}
 		
 		// 初期位置とサイズを算出
-		trackphoto.ForceUpdateTransform();
+		anchor.ForceUpdateTransform();
 		
 		// 自動処理フラグオフ
-		trackphoto.enabled = false;
+		anchor.enabled = false;
 		
 		for( int s = 0 ; s < this.baseobj_list.Count ; ++s )
 		{

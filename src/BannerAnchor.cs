@@ -97,8 +97,8 @@ public class BannerAnchor : MonoBehaviour
             // For NGUI the point is projected back to screen pixels through the main camera and
             // then into the UI camera's world, so the object lines up on screen across both
             // cameras.
-            Vector3 viewportPosition	= this.main_camera.WorldToScreenPoint(p);
-            pos.y						= this.ui_camera.ScreenToWorldPoint(viewportPosition).y;
+            Vector3 screenPosition		= this.main_camera.WorldToScreenPoint(p);
+            pos.y						= this.ui_camera.ScreenToWorldPoint(screenPosition).y;
         }
         else
         {

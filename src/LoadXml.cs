@@ -146,8 +146,8 @@ public class LoadXml : MonoBehaviour
 		PlayerPrefs.SetString("reviewurl", value);	
 		
 		//ツールボタンX位置value set and save
-		float reviewFloat = MyExtention.SingleParse(doc, "settings/game/toolpos");
-		PlayerPrefs.SetFloat("toolpos", reviewFloat);
+		float toolPos = MyExtention.SingleParse(doc, "settings/game/toolpos");
+		PlayerPrefs.SetFloat("toolpos", toolPos);
 		
 		//クリア演出のオンオフ
 		value = MyExtention.StringParse(doc, "settings/game/clearanima");
