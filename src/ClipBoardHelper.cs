@@ -100,7 +100,7 @@ public class ClipBoardHelper
 									{
 										//クリップボードにコピー対象を挿入
 										try{
-											//このif文はなくても良いが、Androdi3.0以上と古いバージョンがあるので分けておく
+											//このif文はなくても良いが、Android3.0以上と古いバージョンがあるので分けておく
 											if (apilevel >= 11)
 											{
 												systemClass.Call("setPrimaryClip", clipData);
