@@ -16,8 +16,7 @@ public class AdSpriteBaseoObj : MonoBehaviour
 	{
 		/// <summary>
 		/// Unlike AdSpriteBase.Point this enum has no CUSTOM entry, so casting a value between the
-		/// two shifts it by one, e.g. TOP is 1 there and 1 here means TOP_LEFT... rather
-		/// TOP_RIGHT... careful: TOP is 1 there but 1 here is TOP.
+		/// two shifts it by one: TOP is 2 there but 1 here, and 1 there means TOP_LEFT.
 		/// </summary>
 		TOP_LEFT,		///< 左上
 		TOP,			///< 上
