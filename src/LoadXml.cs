@@ -68,27 +68,27 @@ public class LoadXml : MonoBehaviour
 					SetGameSettings();
 				} catch(IOException ex) {
 					string message = "GameSetting Err!!!\n" + ex.Message;
-					SetGameSettingsFaild(message);
+					SetGameSettingsFailed(message);
 				} catch (Exception ex) {
 					string message = "GameSetting Err!!!\n" + ex.Message;
-					SetGameSettingsFaild(message);
+					SetGameSettingsFailed(message);
 				}
 			} catch(IOException ex) {
 				string message = "AppliSetting Err!!!\n" + ex.Message;
-				SetAppliSettingsFaild(message);
+				SetAppliSettingsFailed(message);
 			} catch (Exception ex) {
 				string message = "AppliSetting Err!!!\n" + ex.Message;
-				SetAppliSettingsFaild(message);
+				SetAppliSettingsFailed(message);
 			}
 
 			SetGameSettings();
 			
 		} catch(IOException ex) {
 			string message = "LoadXML Err!!!\n" + ex.Message;
-			LoadFaild(message);
+			LoadFailed(message);
 		} catch (Exception ex) {
 			string message = "LoadXML Err!!!\n" + ex.Message;
-			LoadFaild(message);
+			LoadFailed(message);
 		}
 	}
 
@@ -163,17 +163,17 @@ public class LoadXml : MonoBehaviour
 	}
 	
 	//Xmlパース失敗時
-	private void LoadFaild(string err)
+	private void LoadFailed(string err)
 	{
 		if(!String.IsNullOrEmpty(err))	Debug.LogError(err);
 
-		SetAppliSettingsFaild();
-		SetGameSettingsFaild();
+		SetAppliSettingsFailed();
+		SetGameSettingsFailed();
 	}
 
 	//Xmlパース失敗時
 	//アプリ基本情報初期化
-	private void SetAppliSettingsFaild(string err = "")
+	private void SetAppliSettingsFailed(string err = "")
 	{
 		if(!String.IsNullOrEmpty(err))	Debug.LogError(err);	
 
@@ -210,7 +210,7 @@ public class LoadXml : MonoBehaviour
 	
 	//Xmlパース失敗時
 	//ゲーム基本情報初期化
-	private void SetGameSettingsFaild(string err = "")
+	private void SetGameSettingsFailed(string err = "")
 	{
 		if(!String.IsNullOrEmpty(err))	Debug.LogError(err);	
 		

@@ -50,7 +50,7 @@ public class ServerExamination : MonoBehaviour {
 		string url = PublicMethod.StringBuild (BaseURL, xmlurl, "?version=", "100");
 		using (WWW www = new WWW (url)) {
 
-            IEnumerator timeout = ResponceCheckForTimeOutWWW(www, 5f);
+            IEnumerator timeout = ResponseCheckForTimeOutWWW(www, 5f);
             yield return StartCoroutine(timeout);
 
 			// エラー等の確認
@@ -61,18 +61,18 @@ public class ServerExamination : MonoBehaviour {
                     {
 						IsDone = true;
 					} else {
-						RequestWWWFaild ();
+						RequestWWWFailed ();
                         string err = PublicMethod.StringBuild("エラーが発生しました。\n", "http://backup-server.example/psi/", "に切り替えます。\n", www.error);
                         Debug.LogWarning(err);
 					}
 				} else {
-					RequestWWWFaild ();
+					RequestWWWFailed ();
                     string err = PublicMethod.StringBuild("通信がタイムアウトしました\n", "http://backup-server.example/psi/", "に切り替えます。");
                     Debug.LogWarning(err);
 				}
 
 			} catch(System.Exception ex) {
-				RequestWWWFaild ();
+				RequestWWWFailed ();
                 string err = PublicMethod.StringBuild("サーバーと通信できません、ファイルの確認をして下さい。\n", ex.Message);
                 Debug.LogError(err);
 			}
@@ -81,7 +81,7 @@ public class ServerExamination : MonoBehaviour {
 		yield return null;
 	}
 
-    private IEnumerator ResponceCheckForTimeOutWWW(WWW www, float timeout)
+    private IEnumerator ResponseCheckForTimeOutWWW(WWW www, float timeout)
     {
         // Uses Time.time. For example, a request started at 10.0 is abandoned once Time.time
         // reaches 15.0 with a 5-second limit.
@@ -107,7 +107,7 @@ public class ServerExamination : MonoBehaviour {
     /// <summary>
     /// Shared failure path: clears IsDone and moves BaseURL to the backup host.
     /// </summary>
-    private void RequestWWWFaild()
+    private void RequestWWWFailed()
     {
         IsDone = false;
         BaseURL = PublicMethod.StringBuild("http://backup-server.example/", "psi", "/"); 
