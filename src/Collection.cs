@@ -12,7 +12,7 @@ public class Collection : MonoBehaviour {
 	[System.Serializable]
 	class UIButton
 	{
-		public enum ArrwoType
+		public enum ArrowType
 		{
 			Left,
 			Right
@@ -193,9 +193,9 @@ public class Collection : MonoBehaviour {
 	public void OnArrow(string objname)
 	{
 		if (objname.Contains ("Left")) {
-			ArrowExexution (UIButton.ArrwoType.Left);
+			ArrowExecution (UIButton.ArrowType.Left);
 		} else if (objname.Contains ("Right")) {
-			ArrowExexution (UIButton.ArrwoType.Right);
+			ArrowExecution (UIButton.ArrowType.Right);
 		}
 	}
 
@@ -205,10 +205,10 @@ public class Collection : MonoBehaviour {
 	/// UIの変更
 	/// </summary>
 	/// <param name="type">Arrow Buttonの方向</param>
-	void ArrowExexution(UIButton.ArrwoType type)
+	void ArrowExecution(UIButton.ArrowType type)
 	{
 		cb_pages [this.cb_pagecount].SetActive (false);
-		this.cb_pagecount = (type == UIButton.ArrwoType.Left) ? cb_pagecount - 1: cb_pagecount + 1;
+		this.cb_pagecount = (type == UIButton.ArrowType.Left) ? cb_pagecount - 1: cb_pagecount + 1;
 		if(this.cb_pagecount <= 0)
 		{
 			uibutton.IsLeftArrow = false;
