@@ -21,7 +21,7 @@ public class Ending01 : MonoBehaviour
 	
 	[SerializeField] private UI2DSprite skipButton;
 
-	private TweenAlpha pictuerAlpha;
+	private TweenAlpha pictureAlpha;
 	private TweenAlpha labelAlpha;
 
 	#endregion EditorParam
@@ -51,10 +51,10 @@ public class Ending01 : MonoBehaviour
 
 	private void Awake()
 	{
-		pictuerAlpha = picture.GetComponent<TweenAlpha>();
+		pictureAlpha = picture.GetComponent<TweenAlpha>();
 		labelAlpha = label.GetComponent<TweenAlpha>();
 		labelAlpha.duration = duration;
-		pictuerAlpha.duration = duration;
+		pictureAlpha.duration = duration;
 	}
 
 	private void Start()
@@ -87,7 +87,7 @@ public class Ending01 : MonoBehaviour
 			FadeLabel(FadeInOrOut.FadeOut);
 			break;
 		case 1:
-			pictuerAlpha.SetOnFinished(()=>
+			pictureAlpha.SetOnFinished(()=>
 				{
 					FadeLabel(FadeInOrOut.FadeIn);
 					SetSerif(serifs[1]);
@@ -103,7 +103,7 @@ public class Ending01 : MonoBehaviour
 			FadeLabel(FadeInOrOut.FadeOut);
 			break;
 		case 3:
-			pictuerAlpha.SetOnFinished(()=>
+			pictureAlpha.SetOnFinished(()=>
 				{
 					FadeLabel(FadeInOrOut.FadeIn);
 					SetSerif(serifs[2]);
@@ -120,7 +120,7 @@ public class Ending01 : MonoBehaviour
 			FadeLabel(FadeInOrOut.FadeOut);
 			break;
 		case 5:
-			pictuerAlpha.SetOnFinished(()=>
+			pictureAlpha.SetOnFinished(()=>
 				{
 					SetPicture(sprite[3]);
 					FadePicture(FadeInOrOut.FadeIn);
@@ -129,7 +129,7 @@ public class Ending01 : MonoBehaviour
 			FadePicture(FadeInOrOut.FadeOut);
 			break;
 		case 6:
-			pictuerAlpha.SetOnFinished(()=>
+			pictureAlpha.SetOnFinished(()=>
 				{
 					FadeLabel(FadeInOrOut.FadeIn);
 					SetSerif(serifs[3]);
@@ -139,7 +139,7 @@ public class Ending01 : MonoBehaviour
 		case 7:
 			labelAlpha.SetOnFinished(()=>
 				{
-					pictuerAlpha.SetOnFinished(()=>
+					pictureAlpha.SetOnFinished(()=>
 						{
 						});
 					FadePicture(FadeInOrOut.FadeIn);
@@ -174,7 +174,7 @@ public class Ending01 : MonoBehaviour
 			{
 				trigger.ColliderOn();
 			});
-		pictuerAlpha.SetOnFinished(()=>
+		pictureAlpha.SetOnFinished(()=>
 			{
 				trigger.ColliderOn();
 			});
@@ -185,11 +185,11 @@ public class Ending01 : MonoBehaviour
 		Debug.Log("画像がきりかわるでええええええええええええ");
 		if( _switch == FadeInOrOut.FadeIn )
 		{
-			pictuerAlpha.PlayForward();
+			pictureAlpha.PlayForward();
 		}
 		else if( _switch == FadeInOrOut.FadeOut )
 		{
-			pictuerAlpha.PlayReverse();
+			pictureAlpha.PlayReverse();
 		}
 	}
 

@@ -9,7 +9,7 @@ public class Ending02 : MonoBehaviour
 
 	[SerializeField] private TweenAlpha resultPanel;
 	[SerializeField] private Transform slideContainer;
-	private List<TweenAlpha> slids = new List<TweenAlpha>();
+	private List<TweenAlpha> slides = new List<TweenAlpha>();
 	[SerializeField] private List<TweenAlpha> trees = new List<TweenAlpha>();
 	[SerializeField] private List<UnityEngine.Sprite> treeSprite = new List<Sprite>();
 	[SerializeField] private List<TweenScale> blackScale = new List<TweenScale>();
@@ -41,7 +41,7 @@ public class Ending02 : MonoBehaviour
 
 	private void Awake()
 	{
-		slids = slideContainer.GetAllChildren<TweenAlpha>(true);
+		slides = slideContainer.GetAllChildren<TweenAlpha>(true);
 	}
 
 	#endregion MonoBehaviour
@@ -56,7 +56,7 @@ public class Ending02 : MonoBehaviour
 
 	private void Start()
 	{
-		slids[counter].PlayForward();
+		slides[counter].PlayForward();
 		AudioController.PlayMusic("ED1");
 		for( int i = 0 ; i < gradationTween.Count ; i ++ ) 
 		{
@@ -82,27 +82,27 @@ public class Ending02 : MonoBehaviour
 			ShowGradationEffect(); 
 		}
 
-		if( counter != 11 ) AdvanceSlde();
+		if( counter != 11 ) AdvanceSlide();
 	}
 
-	private void AdvanceSlde()
+	private void AdvanceSlide()
 	{
-		slids[counter].SetOnFinished(()=>
+		slides[counter].SetOnFinished(()=>
 			{
 				if( !eventNo.Contains(counter) ) trigger.ColliderOn();
 			});
-		slids[counter-1].SetOnFinished(()=>
+		slides[counter-1].SetOnFinished(()=>
 			{
-				slids[counter].PlayForward();
+				slides[counter].PlayForward();
 			});
-		slids[counter-1].PlayReverse();
+		slides[counter-1].PlayReverse();
 	}
 
 	private void OnFinishedHideGradation()
 	{
 		trigger.ColliderOn();
-		slids[counter].GetComponent<UI2DSprite>().color = Color.black;
-		slids[counter-1].GetComponent<UI2DSprite>().color = new Color(0,0,0,0);
+		slides[counter].GetComponent<UI2DSprite>().color = Color.black;
+		slides[counter-1].GetComponent<UI2DSprite>().color = new Color(0,0,0,0);
 		HideGradationEffect();
 	}
 
