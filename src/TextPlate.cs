@@ -72,13 +72,13 @@ public class TextPlate : MonoBehaviour {
 	}
 
 
-	public void PlateChange(PlateType tyep, string _name){
+	public void PlateChange(PlateType type, string _name){
 
 		if (string.IsNullOrEmpty (_name)) {
 			iconplate.IsActive = false; return;
 		}
 
-		bool iconbool = tyep == PlateType.Name;
+		bool iconbool = type == PlateType.Name;
 
 		iconplate.IsActive = !iconbool;
 

@@ -368,13 +368,13 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
       if(!upobj.Contains(obj))
       {
          if(1 <= upobj.Count) upobj[upobj.Count - 1].SetActive(false);
-         AddAcitveObj(obj, issound);
+         AddActiveObj(obj, issound);
       }
       else
       {
          upobj.Remove(obj);
          upobj.ForEach(_upobj=>_upobj.SetActive(false));
-         AddAcitveObj(obj, issound);
+         AddActiveObj(obj, issound);
       }
    }
 
@@ -392,7 +392,7 @@ public class UpScreenGroup : Singleton<UpScreenGroup>
       OnUpScreen(obj.name.Replace("Up", string.Empty), issound);
    }
 
-   void AddAcitveObj(GameObject obj, bool issound)
+   void AddActiveObj(GameObject obj, bool issound)
    {
       if(!AudioController.IsPlaying("drawer") && !AudioController.IsPlaying("shelf"))
       {

@@ -63,7 +63,7 @@ namespace UIInfo {
 
             _screenshot = ScreenShot.LoadScreenShot(480);
 
-            ShareOpne(_screenshot);
+            ShareOpen(_screenshot);
 
         }
 
@@ -73,12 +73,12 @@ namespace UIInfo {
 
             StartCoroutine(ScreenShot.ITakeScreenShot(() => {
                 _screenshot = ScreenShot.LoadScreenShot(480);
-				ShareOpne (_screenshot);
+				ShareOpen (_screenshot);
             }, 480));
 
         }
 
-		void ShareOpne(Texture _screenshot) {
+		void ShareOpen(Texture _screenshot) {
 			AudioController.Play ("ボタン");
 
 			screenshot.mainTexture = _screenshot;
