@@ -107,15 +107,15 @@ public class FadeManager : Singleton<FadeManager>
       pn.depth = 50;
     }
     //男主人公のアニメーション
-    var orddab = (from t in this.transform.GetChild(0).Cast<Transform>()
+    var children = (from t in this.transform.GetChild(0).Cast<Transform>()
                         orderby t.name
                         select t).ToList();
 
-    for (int i = 0; i < orddab.Count; i++)
+    for (int i = 0; i < children.Count; i++)
     {
-      if (orddab[i].name == "BokuAnimation")
+      if (children[i].name == "BokuAnimation")
       {
-        bokuanima = orddab[i].gameObject;
+        bokuanima = children[i].gameObject;
         break;
       }
     }

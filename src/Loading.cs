@@ -51,8 +51,8 @@ public class Loading : MonoBehaviour
 
         if (PlayerPrefs.HasKey("クリア"))
         {
-            var coutninuescene = PlayerPrefs.GetInt("クリア", 0);
-            StartCoroutine(ISceneChange("Stage" + ((coutninuescene + 1) / 10 % 10) + ((coutninuescene + 1) / 1 % 10).ToString()));
+            var clearstage = PlayerPrefs.GetInt("クリア", 0);
+            StartCoroutine(ISceneChange("Stage" + ((clearstage + 1) / 10 % 10) + ((clearstage + 1) / 1 % 10).ToString()));
         }else{StartCoroutine(ISceneChange("Stage01")); }
     }
     IEnumerator ISceneChange(string scenename = "")

@@ -41,12 +41,12 @@ namespace StageSelect
 
             for (int i = 0; i < SceneMerge.StageSceneCount() - 1; i++)
             {
-                SceneLabel[] safs = this.stages[i].GetComponentsInChildren<SceneLabel>(true);
+                SceneLabel[] labels = this.stages[i].GetComponentsInChildren<SceneLabel>(true);
 
-                for (int l = 0; l < safs.Length; l++)
+                for (int l = 0; l < labels.Length; l++)
                 {
-                    safs[l].Init();
-                    stagelist.Add(safs[l]);
+                    labels[l].Init();
+                    stagelist.Add(labels[l]);
                 }
             }
         }
