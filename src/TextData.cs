@@ -181,16 +181,16 @@ public class TextData
 					if ( lines.Length >= 5 )
 					{
 						string platename = lines[0];
-						string pointtype = lines[1];
+						string face = lines[1];
 						string platetype = lines[2];
-						string sound = lines[3];
+						string pointtype = lines[3];
 						// ';;' in the text becomes a newline, since real newlines already separate
 						// keys.
 						string text = lines[4].Replace( ";;", "\n" );
 
 						// Fields are passed by position, so the second field becomes face, the
 						// third plate type and the fourth point type.
-						linedata_list.Add( new Line( platename, pointtype, platetype, sound, text ) );
+						linedata_list.Add( new Line( platename, face, platetype, pointtype, text ) );
 					}
 				}
 			}
