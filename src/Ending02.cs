@@ -221,7 +221,7 @@ public class Ending02 : MonoBehaviour
 
 	public void OnReview()
 	{
-		PririVan.PostData data = new PririVan.PostData("review",(object)1);
+		PririVan.PostData data = new PririVan.PostData("review",1);
 		StartCoroutine(PririVan.DataTransmission.LogToServer(false,data));
 		StartCoroutine(IReview());
 	}
@@ -235,7 +235,7 @@ public class Ending02 : MonoBehaviour
 
 	public void OnReport()
 	{
-		PririVan.PostData data = new PririVan.PostData("report",(object)1);
+		PririVan.PostData data = new PririVan.PostData("report",1);
 		StartCoroutine(PririVan.DataTransmission.LogToServer(false,data));
 		StartCoroutine(IReport());
 	}
