@@ -59,9 +59,7 @@ namespace UIInfo {
 
 		public void OnShare() {
 
-            Texture _screenshot = null;
-
-            _screenshot = ScreenShot.LoadScreenShot(480);
+            Texture _screenshot = ScreenShot.LoadScreenShot(480);
 
             ShareOpen(_screenshot);
 
