@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// NGUIのfillArmountを動かしやすくする
+/// NGUIのfillAmountを動かしやすくする
 /// </summary>
 [RequireComponent(typeof(UISprite))]
 [ExecuteInEditMode]
