@@ -73,7 +73,7 @@ public class BurrowEnding : MonoBehaviour
         }
         else
         {
-            Addvance();
+            Advance();
         }
     }
 
@@ -82,7 +82,7 @@ public class BurrowEnding : MonoBehaviour
         GoToResult();
     }
 
-    void Addvance()
+    void Advance()
     {
         buttontrigger.ColliderOff();
         switch (i)

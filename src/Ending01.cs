@@ -72,10 +72,10 @@ public class Ending01 : MonoBehaviour
 	{
 		trigger.ColliderOff();
 		if( counter >= 10 ) GoToHome();
-		else Addvance();
+		else Advance();
 	}
 
-	private void Addvance()
+	private void Advance()
 	{
 		ReSetOnFinished();
 		switch (counter) {

@@ -91,11 +91,11 @@ public class Ending_01 : MonoBehaviour
         }
         else
         {
-            StartCoroutine(Addvance());
+            StartCoroutine(Advance());
         }
     }
 
-    IEnumerator Addvance()
+    IEnumerator Advance()
     {
         trigger.ColliderOff();
         switch (counter)

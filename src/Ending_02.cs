@@ -88,9 +88,9 @@ public class Ending_02 : MonoBehaviour
         if (counter >= 5)
             GoToResult();
         else
-            StartCoroutine(Addvance());
+            StartCoroutine(Advance());
     }
-    IEnumerator Addvance()
+    IEnumerator Advance()
     {
         trigger.ColliderOff();
         switch (counter)

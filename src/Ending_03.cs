@@ -65,11 +65,11 @@ public class Ending_03 : MonoBehaviour
         if (counter >= 4)
             GoToResult();
         else
-            Addvance();
+            Advance();
     }
 
     //スライドの進行
-    void Addvance()
+    void Advance()
     {
         trigger.ColliderOff();
         switch (counter)

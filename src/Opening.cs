@@ -46,10 +46,10 @@ public class Opening : MonoBehaviour
         if (counter >= 1)
             GoToStage1();
         else
-            Addvance();
+            Advance();
     }
 
-    void Addvance()
+    void Advance()
     {
         //連打できないようにコライダーを消して
         trigger.ColliderOff();

@@ -53,7 +53,7 @@ public class PSIEnding : MonoBehaviour
         if (counter >= 1)
             tweenslide.PlayForward();
         else
-            Addvance();
+            Advance();
     }
 
     public void SlideTweenEnd()
@@ -61,7 +61,7 @@ public class PSIEnding : MonoBehaviour
         GoToResult();
     }
 
-    void Addvance()
+    void Advance()
     {
         //連打できないようにコライダーを消して
         trigger.ColliderOff();

@@ -87,9 +87,9 @@ public class St21_Story : MonoBehaviour
         if (counter >= 3)
             GoToStage21();
         else
-            StartCoroutine(Addvance());
+            StartCoroutine(Advance());
     }
-    IEnumerator Addvance()
+    IEnumerator Advance()
     {
         trigger.ColliderOff();
         switch (counter)
