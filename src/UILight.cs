@@ -4,7 +4,7 @@ public class UILight : MonoBehaviour {
 
 	private UI2DSprite light;
 
-	private bool lightSwtich;
+	private bool lightSwitch;
 
 	// Use this for initialization
 
@@ -19,9 +19,9 @@ public class UILight : MonoBehaviour {
 
 		if(n == 1)
 		{
-			lightSwtich = false;
+			lightSwitch = false;
 		}else{
-			lightSwtich = true;
+			lightSwitch = true;
 		}
 		LightSwitch();
 
@@ -30,9 +30,9 @@ public class UILight : MonoBehaviour {
 
 	void LightSwitch(){
 
-		if (lightSwtich) {
+		if (lightSwitch) {
 			light.enabled = true;
-		}else if (!lightSwtich) {
+		}else if (!lightSwitch) {
 
 			light.enabled = false;
 		}
