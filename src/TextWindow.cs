@@ -419,15 +419,15 @@ public class TextWindow : Singleton<TextWindow>
         }
     }
 
-    private void Plates(TextData.Data.Content.Line linedeta)
+    private void Plates(TextData.Data.Content.Line linedata)
     {
         var typeid = 0;
-        if (linedeta.pointtype == TextPlate.PointType.Right)
+        if (linedata.pointtype == TextPlate.PointType.Right)
         {
             typeid = 1;
         }
         //表情
-        switch (linedeta.face)
+        switch (linedata.face)
         {
             case "普通":
                 characters[0].SetActive(true);
@@ -487,17 +487,17 @@ public class TextWindow : Singleton<TextWindow>
                 break;
         }
 
-        if (string.IsNullOrEmpty(linedeta.platename) || linedeta.platename == "無")
+        if (string.IsNullOrEmpty(linedata.platename) || linedata.platename == "無")
         {
             return;
         }
 
-        if (linedeta.pointtype == TextPlate.PointType.None)
+        if (linedata.pointtype == TextPlate.PointType.None)
         {
             return;
         }
 
-        AppliSetting(linedeta.platename);
+        AppliSetting(linedata.platename);
     }
 
     private void AppliSetting(string platename)
