@@ -69,23 +69,23 @@ public class BaseGameManager : Singleton<BaseGameManager>
 	}
 	#endregion
 	#region テキスト設定
-	protected IEnumerator GetStageTextSend(List<Line> data, float sendtime = 0, bool isend_uicoll = false,bool is_closebutton = true ,Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected IEnumerator GetStageTextSend(List<Line> data, float sendtime = 0, bool isend_uicoll = false,bool is_closebutton = true ,Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
-		return GetTextWindow.TextSend(data, sendtime, isend_uicoll,is_closebutton, startmetod, endmetod);
+		return GetTextWindow.TextSend(data, sendtime, isend_uicoll,is_closebutton, startmethod, endmethod);
 	}
-	protected IEnumerator GetStageTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected IEnumerator GetStageTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		var data = GetStageText.GetText(texttag);
-		return GetStageTextSend(data, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod);
+		return GetStageTextSend(data, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod);
 	}
-	protected IEnumerator GetCommonTextSend(List<Line> data, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected IEnumerator GetCommonTextSend(List<Line> data, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
-		return GetTextWindow.TextSend(data, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod);
+		return GetTextWindow.TextSend(data, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod);
 	}
-	protected IEnumerator GetCommonTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected IEnumerator GetCommonTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		var data = GetCommonText.GetText(0, texttag);
-		return GetCommonTextSend(data, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod);
+		return GetCommonTextSend(data, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod);
 	}
 	#region MethodControll
 	protected void AddTextSend(string texttag, IEnumerator sendmethod)
@@ -102,19 +102,19 @@ public class BaseGameManager : Singleton<BaseGameManager>
 			}
 		}
 	}
-	protected Coroutine AddToStartStageTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartStageTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
-		AddTextSend(texttag, GetStageTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
+		AddTextSend(texttag, GetStageTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
-	protected Coroutine AddToStartStageTextSend(List<Line> data, string texttag, float sendtime = 0.02f, bool isend_uicoll = false,bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartStageTextSend(List<Line> data, string texttag, float sendtime = 0.02f, bool isend_uicoll = false,bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
-		AddTextSend(texttag, GetStageTextSend(data, sendtime, isend_uicoll, is_closebutton , startmetod, endmetod));
+		AddTextSend(texttag, GetStageTextSend(data, sendtime, isend_uicoll, is_closebutton , startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
-	protected Coroutine AddToStartStageTextSend(string obj_name, string texttag, float sendtime = 0.02f, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartStageTextSend(string obj_name, string texttag, float sendtime = 0.02f, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
 		if (!string.IsNullOrEmpty(obj_name))
@@ -129,10 +129,10 @@ public class BaseGameManager : Singleton<BaseGameManager>
 				uptext[key] = texttag;
 			}
 		}
-		AddTextSend(texttag, GetStageTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
+		AddTextSend(texttag, GetStageTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
-	protected Coroutine AddToStartStageTextSend(List<Line> data,string obj_name, string texttag, float sendtime = 0.02f, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartStageTextSend(List<Line> data,string obj_name, string texttag, float sendtime = 0.02f, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
 		if (!string.IsNullOrEmpty(obj_name))
@@ -147,40 +147,22 @@ public class BaseGameManager : Singleton<BaseGameManager>
 				uptext[key] = texttag;
 			}
 		}
-		AddTextSend(texttag, GetStageTextSend(data, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
+		AddTextSend(texttag, GetStageTextSend(data, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
-	protected Coroutine AddToStartCommonTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartCommonTextSend(string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
-		AddTextSend(texttag, GetCommonTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
+		AddTextSend(texttag, GetCommonTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
-	protected Coroutine AddToStartCommonTextSend(List<Line> data, string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartCommonTextSend(List<Line> data, string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
-		AddTextSend(texttag, GetCommonTextSend(data, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
+		AddTextSend(texttag, GetCommonTextSend(data, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
-	protected Coroutine AddToStartCommonTextSend(string obj_name, string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
-	{
-		AllStopSendMethod();
-		if (!string.IsNullOrEmpty(obj_name))
-		{
-			string key = string.Format("Up{0}",obj_name);
-			if (!uptext.ContainsKey(key))
-			{
-				uptext.Add(key, string.Format("{0}_common",texttag));
-			}
-			else
-			{
-				uptext[key] = string.Format("{0}_common",texttag);
-			}
-		}
-		AddTextSend(texttag, GetCommonTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
-		return StartCoroutine(textsend[texttag]);
-	}
-	protected Coroutine AddToStartCommonTextSend(List<Line> data,string obj_name, string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+	protected Coroutine AddToStartCommonTextSend(string obj_name, string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
 	{
 		AllStopSendMethod();
 		if (!string.IsNullOrEmpty(obj_name))
@@ -195,7 +177,25 @@ public class BaseGameManager : Singleton<BaseGameManager>
 				uptext[key] = string.Format("{0}_common",texttag);
 			}
 		}
-		AddTextSend(texttag, GetCommonTextSend(data, sendtime, isend_uicoll, is_closebutton, startmetod, endmetod));
+		AddTextSend(texttag, GetCommonTextSend(texttag, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
+		return StartCoroutine(textsend[texttag]);
+	}
+	protected Coroutine AddToStartCommonTextSend(List<Line> data,string obj_name, string texttag, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
+	{
+		AllStopSendMethod();
+		if (!string.IsNullOrEmpty(obj_name))
+		{
+			string key = string.Format("Up{0}",obj_name);
+			if (!uptext.ContainsKey(key))
+			{
+				uptext.Add(key, string.Format("{0}_common",texttag));
+			}
+			else
+			{
+				uptext[key] = string.Format("{0}_common",texttag);
+			}
+		}
+		AddTextSend(texttag, GetCommonTextSend(data, sendtime, isend_uicoll, is_closebutton, startmethod, endmethod));
 		return StartCoroutine(textsend[texttag]);
 	}
 	protected void StartSendMethod(string texttag)

@@ -211,7 +211,7 @@ public class TextWindow : Singleton<TextWindow>
     /// <summary>
     /// テキスト完了イベントビルド
     /// </summary>
-    public IEnumerator TextSend(List<TextData.Data.Content.Line> textlist, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmetod = null, Func<IEnumerator> endmetod = null)
+    public IEnumerator TextSend(List<TextData.Data.Content.Line> textlist, float sendtime = 0, bool isend_uicoll = false, bool is_closebutton = true, Func<IEnumerator> startmethod = null, Func<IEnumerator> endmethod = null)
     {
         IsSendButtonActive = false;
         IsCloseButtonActive = false;
@@ -245,9 +245,9 @@ public class TextWindow : Singleton<TextWindow>
             yield break;
         }
 
-        if (startmetod != null)
+        if (startmethod != null)
         {
-            yield return StartCoroutine(startmetod());
+            yield return StartCoroutine(startmethod());
         }
         for (var cnt = 0; cnt < textlist.Count; cnt++)
         {
@@ -377,9 +377,9 @@ public class TextWindow : Singleton<TextWindow>
             }
         }
 
-        if (endmetod != null)
+        if (endmethod != null)
         {
-            yield return StartCoroutine(endmetod());
+            yield return StartCoroutine(endmethod());
         }
         else
         {
